@@ -1,0 +1,8 @@
+/// <summary>
+/// Granted is 0, so an unset status reads as granted.
+/// </summary>
+public enum FB_PermissionStatus
+{
+Granted,
+Declined,
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty subclass; carries NativeAPI's behaviour unchanged.
+/// </summary>
+public class NativeAPICustom : NativeAPI {
+
+}
