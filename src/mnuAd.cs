@@ -1,5 +1,4 @@
 using UnityEngine;
-using SRF.Helpers;
 
 public class mnuAd : Window {
 

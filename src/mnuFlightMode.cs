@@ -74,7 +74,7 @@ public class mnuFlightMode : MonoBehaviour
         {
             // The free version always gets the general stats page. Otherwise stars are shown when
             // the star list is open, and planets in every other case.
-            if (NativeAPI.me.versionType == VersionType.Free)
+            if (NativeAPI.me.versionType == NativeAPIVersionType.Free)
             {
                 mnuStats.ShowPage(StatsPage.Stats);
             }

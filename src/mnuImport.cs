@@ -77,7 +77,7 @@ public class mnuImport : Window
 
     public void ShowSelect()
     {
-        GalaxyManager.NavigateOut(Radius.parsec5000);
+        GalaxyManager.NavigateOut(2);
         
         lblTitle.text = UIManager.Translate("lblSelectFile");
         pnlLink.gameObject.SetActive(false);

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using VectorVoyager.API.Models;
 
 /*
 ------------------
@@ -295,7 +294,7 @@ public class mnuInfo2 : Window
             // Clicking an object of the current system while the galaxy view is at system scale 0
             // goes to the system instead of the object.
             if (GalaxyManager.currentSystem == item.planet.system
-                && SystemManager.inSystemScale == 0 && GalaxyManager.state == StateSpie.Galaxy)
+                && SystemManager.inSystemScale == 0 && GalaxyManager.state == GalaxyState.Starfield)
                 GalaxyManager.NavigateTo(item.planet.system);
             else
                 GalaxyManager.NavigateTo(item.planet);
@@ -303,7 +302,7 @@ public class mnuInfo2 : Window
         else if (item.star != null)
         {
             if (GalaxyManager.currentSystem == item.star.system
-                && SystemManager.inSystemScale == 0 && GalaxyManager.state == StateSpie.Galaxy)
+                && SystemManager.inSystemScale == 0 && GalaxyManager.state == GalaxyState.Starfield)
                 GalaxyManager.NavigateTo(item.star.system);
             else
                 GalaxyManager.NavigateTo(item.star);

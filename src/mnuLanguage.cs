@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using VectorVoyager.Languages;
 
 public class mnuLanguage : Window
 {

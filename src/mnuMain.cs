@@ -114,7 +114,7 @@ public class mnuMain : MonoBehaviour
         {
             // Lite builds show an ad first and always open the plain stats page. Other builds
             // follow the current list page.
-            if (NativeAPI.me.versionType == VersionType.Lite)
+            if (NativeAPI.me.versionType == NativeAPIVersionType.Free)
             {
                 NativeAds.ShowInterstitialOnCooldown(Open);
                 void Open(bool result) => mnuStats.ShowPage(StatsPage.Stats);
@@ -135,7 +135,7 @@ public class mnuMain : MonoBehaviour
         // it acts like Back.
         if (Input.GetKeyUp(KeyCode.Escape) && !UIManager.IsDialogOpen())
         {
-            if (GalaxyManager.state == StateSpie.Galaxy)
+            if (GalaxyManager.state == GalaxyState.Starfield)
             {
                 UIManager.ConfirmQuit(me.name);
             }

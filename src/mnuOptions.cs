@@ -28,7 +28,7 @@ public class mnuOptions : Window
         base.OnOpen();
         // The free version hides the measure button, and the menu is moved down 75 units to close
         // the gap it leaves.
-        if (NativeAPI.me.versionType == VersionType.Free)
+        if (NativeAPI.me.versionType == NativeAPIVersionType.Free)
         {
             btnMeasure.SetActive(false);
             me.transform.localPosition = new Vector3(267, 88, 0);

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Bridadex;
 
 public enum StatsPage {
 	Planets, Stars, Stats
