@@ -225,16 +225,9 @@ public class GalaxyManager : MonoBehaviour
 
 		switch (state) {
 		case GalaxyState.Starfield: 
-			// Reached from the starfield only through FlyToSystem. A planet in another system
-			// takes one request to fly to its system, and a second request to reach the planet.
-			if (!currentSystem.Equals (planet.system)) {
-				actions.Add (new NavigationAction (ActionType.FlyToSystem, planet.system));
-			} else {
-				Body body = SystemManager.planetBodies [planet];
-				if (OrbitCam.me.camDstObject != body.gameObject) {
-					actions.Add (new NavigationAction (ActionType.FlyToPlanet, planet));
-				}
-			}
+			// Reached from the starfield only through FlyToSystem, the current system's too (FlyToBody
+			// needs the system entered, and its bodies may be cleared). A second request reaches the planet.
+			actions.Add (new NavigationAction (ActionType.FlyToSystem, planet.system));
 			break;
 		case GalaxyState.TravellingToSystem: 
 		case GalaxyState.ArrivingAtSystem: 
@@ -280,14 +273,7 @@ public class GalaxyManager : MonoBehaviour
 
 		switch (state) {
 		case GalaxyState.Starfield: 
-			if (!currentSystem.Equals (star.system)) {
-				actions.Add (new NavigationAction (ActionType.FlyToSystem, star.system));
-			} else {
-				Body body = SystemManager.starBodies [star];
-				if (OrbitCam.me.camDstObject != body.gameObject) {
-					actions.Add (new NavigationAction (ActionType.FlyToStar, star));
-				}
-			}
+			actions.Add (new NavigationAction (ActionType.FlyToSystem, star.system));
 			break;
 		case GalaxyState.TravellingToSystem: 
 		case GalaxyState.ArrivingAtSystem: 
@@ -485,12 +471,12 @@ public class GalaxyManager : MonoBehaviour
 			currentSystem = system;
 			// Uses whichever of the two starfield targets the camera is not already heading to, so
 			// moving a target does not shift the camera's current destination.
-			GameObject objTarget2 = OrbitCam.me.camDstObject.Equals (me.objStarfieldTarget1) ? me.objStarfieldTarget2 : me.objStarfieldTarget1;
+			GameObject objTarget2 = me.objStarfieldTarget1.Equals (OrbitCam.me.camDstObject) ? me.objStarfieldTarget2 : me.objStarfieldTarget1;
 			objTarget2.transform.position = system.pos3D;
 			RefreshTags ();
 			mnuInfo2.Reload (InfoPage.System);
 			if (!GalaxyManager.isFirstFlight) {
-				if (!same || SystemManager.bodies.Count == 0) {
+				if (!same || SystemManager.activeSystem != system) {
 					SystemManager.Build (system);
 				}
 				state = GalaxyState.TravellingToSystem;

@@ -9,7 +9,7 @@ public class SystemManager : MonoBehaviour
 	public static bool isReady = false;
 	
 	public Camera camVector;
-	static SystemData activeSystem = null;
+	public static SystemData activeSystem = null;
 	public static List<Body>bodies = new List<Body>();
 	public static Dictionary<PlanetData, Body> planetBodies = new Dictionary<PlanetData, Body>();
 	public static Dictionary<StarData, Body> starBodies = new Dictionary<StarData, Body>();

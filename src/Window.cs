@@ -14,8 +14,9 @@ public class Window : MonoBehaviour
     
     public virtual void Open(bool fade = true)
     {
-        // Opening a window that is already active does nothing, so it is never stacked twice.
-        if (gameObject.activeSelf)
+        // Opening a window that is already open does nothing, so it is never stacked twice. One
+        // still fading out after Close opens again, and Begin below drops its pending hide.
+        if (gameObject.activeSelf && UIManager.me.activePanels.Contains(panels[0]))
             return;
         
         UIPanel panel = panels[0];

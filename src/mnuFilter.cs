@@ -72,9 +72,9 @@ public class mnuFilter : Window {
 		NativeAPI.LogView(name);
 		if (currentFilter == null)
 			currentFilter = new FilterDef();
-		// prevFilter holds the same object as currentFilter, not a copy. Close restores that
-		// reference.
-		prevFilter = currentFilter;
+		// prevFilter is a copy, because the pickers change currentFilter in place; Close puts it
+		// back.
+		prevFilter = currentFilter.Clone();
 		Refresh();
 		UIManager.UpdateFlightMode();
 	}

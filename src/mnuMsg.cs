@@ -48,7 +48,7 @@ public class mnuMsg : Window
     {
         // A busy message never replaces an open dialog; the caller's text is dropped rather than
         // queued.
-        if (me.panel.gameObject.activeSelf) return;
+        if (UIManager.me.activePanels.Contains(me.panel)) return;
         Show();
         me.lblTitle.gameObject.SetActive(false);
         me.lblMsg.GetComponent<UILabel>().text = msg;
@@ -64,7 +64,7 @@ public class mnuMsg : Window
     }
     public static void Info(string msg, string lblOK = "OK", OnMsgButtonClicked onOKClicked = null, TextAlignment alignment = TextAlignment.Center)
     {
-        if (me.panel.gameObject.activeSelf) return;
+        if (UIManager.me.activePanels.Contains(me.panel)) return;
         Show();
         mnuMsg.onOKClicked = onOKClicked;
         me.lblMsg.GetComponent<UILabel>().text = msg;
@@ -80,7 +80,7 @@ public class mnuMsg : Window
     }
     public static void Confirm(string msg, string lblYes, OnMsgButtonClicked onYesClicked, string lblNo, OnMsgButtonClicked onNoClicked = null, TextAlignment alignment = TextAlignment.Center, string title = "", bool canClose = false)
     {
-        if (me.panel.gameObject.activeSelf) return;
+        if (UIManager.me.activePanels.Contains(me.panel)) return;
         
         Show();
         mnuMsg.onYesClicked = onYesClicked;

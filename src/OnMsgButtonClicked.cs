@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback of a mnuMsg button (OK, Yes or No).
+/// </summary>
+public delegate void OnMsgButtonClicked();

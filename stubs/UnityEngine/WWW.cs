@@ -1,0 +1,59 @@
+// Stands in for the Unity engine's WWW: an HTTP GET run on another thread over HttpClient (file:// reads the file).
+// Only loopback hosts are contacted; any other host ends in an error, as a machine without a network would report.
+using System;
+using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW : IDisposable
+	{
+		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		volatile bool done;
+		byte[] data;
+		string err;
+		long received, total;
+
+		public string url { get; private set; }
+		public bool isDone => done;
+		public string error => done ? err : null;
+		public byte[] bytes => done ? data ?? new byte[0] : new byte[0];
+		public string text => done && data != null ? new StreamReader(new MemoryStream(data), System.Text.Encoding.UTF8, true).ReadToEnd() : "";
+		public int bytesDownloaded => (int)received;
+		public float progress => done ? 1f : total > 0 ? (float)received / total : 0f;
+
+		public WWW(string url)
+		{
+			this.url = url;
+			Task.Run(() => Fetch(url));
+		}
+
+		async Task Fetch(string u)
+		{
+			try
+			{
+				Uri uri = new Uri(u);
+				if (uri.IsFile) { data = File.ReadAllBytes(uri.LocalPath); received = data.Length; return; }
+				if (!uri.IsLoopback) { err = "Couldn't resolve host '" + uri.Host + "'"; return; }
+				using (HttpResponseMessage r = await client.GetAsync(uri, HttpCompletionOption.ResponseHeadersRead))
+				{
+					total = r.Content.Headers.ContentLength ?? 0;
+					using (Stream s = await r.Content.ReadAsStreamAsync())
+					using (MemoryStream m = new MemoryStream())
+					{
+						byte[] buf = new byte[16384];
+						for (int n; (n = await s.ReadAsync(buf, 0, buf.Length)) > 0;) { m.Write(buf, 0, n); received += n; }
+						data = m.ToArray();
+					}
+					if (!r.IsSuccessStatusCode) err = (int)r.StatusCode + " " + r.ReasonPhrase;
+				}
+			}
+			catch (Exception e) { err = e.InnerException?.Message ?? e.Message; }
+			finally { done = true; }
+		}
+
+		public void LoadImageIntoTexture(Texture2D tex) { if (done && data != null) tex.LoadImage(data); }
+		public void Dispose() { }
+	}
+}
