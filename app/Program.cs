@@ -36,6 +36,7 @@ static class Program
 					case "--debug": Scene.debug = true; break;
 					case "--demo": demo = args[++i]; break;
 					case "--feed": NativeAPI.urlSpaceFeedXML = args[++i]; break;
+					case "--catalogue": Scene.catalogue = Path.GetFullPath(args[++i]); break;
 					default: throw new ArgumentException(args[i]);
 				}
 			}
@@ -43,7 +44,7 @@ static class Program
 		}
 		catch (Exception)
 		{
-			Console.Error.WriteLine("usage: App [--data DIR] [--dropbox DIR] [--version Free|IAP|Full] [--target NAME] [--debug] [--feed URL] [--demo GetMetaData|Restore]");
+			Console.Error.WriteLine("usage: App [--data DIR] [--dropbox DIR] [--version Free|IAP|Full] [--target NAME] [--debug] [--feed URL] [--catalogue FILE] [--demo GetMetaData|Restore]");
 			return 2;
 		}
 

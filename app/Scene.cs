@@ -117,6 +117,10 @@ static class Scene
 	public static NativeAPIVersionType version = NativeAPIVersionType.Full;
 	public static NativeAPITarget target = NativeAPITarget.GooglePlay;
 	public static bool debug;
+	/// <summary>
+	/// A catalogue file that replaces the shipped default (--catalogue).
+	/// </summary>
+	public static string catalogue;
 
 	public static void Build()
 	{
@@ -164,7 +168,7 @@ static class Scene
 		gm.objStarfieldTarget2 = Obj("StarfieldTarget2", r3.transform);
 		// The camera starts out orbiting the first target.
 		oc.camDstObject = gm.objStarfieldTarget1;
-		gm.defaultData = Text("catalogue");
+		gm.defaultData = catalogue != null ? new TextAsset(File.ReadAllBytes(catalogue), "catalogue") : Text("catalogue");
 		gm.newPlanetsData = Text("newplanets");
 		foreach (string file in Directory.GetFiles(Path.Combine(Resources.folder, "presets")))
 			gm.presets.Add(Text("presets/" + Path.GetFileNameWithoutExtension(file)));
@@ -213,14 +217,20 @@ static class Scene
 		Pool("Files", ui, Prefab("pfbFileItem", typeof(FileItem), typeof(BoxCollider)));
 
 		Obj("Splash", ui, typeof(Splash));
-		Fill(Obj("NativeAdsDebugInterstitial", ui).AddComponent<NativeAdsDebugInterstitial>());
+		// The debug interstitial: a caption and the close button the scene wires to OnClose.
+		NativeAdsDebugInterstitial ad = Obj("NativeAdsDebugInterstitial", ui).AddComponent<NativeAdsDebugInterstitial>();
+		Obj("lblCaption", ad.transform, typeof(UILabel)).GetComponent<UILabel>().text = "Debug interstitial";
+		Button("btnClose", ad.transform, ad.OnClose);
 
-		// The main bar; settings, help and the unlock offer are opened by no script, so their
-		// buttons call them straight from the scene.
+		// The main bar; settings, help, the unlock offer and the store links are opened by no
+		// script, so their buttons call them straight from the scene.
 		mnuMain main = Obj("mnuMain", ui).AddComponent<mnuMain>();
 		Button("btnSettings", main.transform, delegate { mnuSettings.me.Open(); });
 		Button("btnHelp", main.transform, delegate { mnuHelp.me.Open(); });
 		Button("btnUnlock", main.transform, delegate { mnuAd.me.Open(); });
+		Button("btnRate", main.transform, delegate { NativeAPI.RateApp(main.name); });
+		Button("btnStorePage", main.transform, delegate { NativeAPI.GotoMoreApps(main.name); });
+		Button("btnHomePage", main.transform, delegate { NativeAPI.GotoAppHomePage(main.name); });
 		Fill(main);
 		mnuFlightMode flight = Obj("mnuFlightMode", ui).AddComponent<mnuFlightMode>();
 		Fill(flight);

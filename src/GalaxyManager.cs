@@ -184,6 +184,8 @@ public class GalaxyManager : MonoBehaviour
 			if (onComplete != null) onComplete();
 		}, (string msg) => {
 			mnuProgress.SetProgress(1.0f, msg);
+			// Opened without its button, the window would stay up for good; OK lets the failure be read and closed.
+			mnuProgress.me.EnableButton(true);
 			if (onComplete != null) onComplete();
 		}));
 	}

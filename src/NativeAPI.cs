@@ -317,7 +317,7 @@ public class NativeAPI : MonoBehaviour {
 
 		// Only non-featured apps are dropped to reach count; if featured apps alone exceed count,
 		// every one is kept and the loop ends with apps empty.
-		while ((apps.Count + appsFeatured.Count) > count) {
+		while (apps.Count > 0 && (apps.Count + appsFeatured.Count) > count) {
 			apps.RemoveAt(UnityEngine.Random.Range(0, apps.Count));
 		}
 

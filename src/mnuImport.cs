@@ -214,6 +214,7 @@ public class mnuImport : Window
                     }
                     catch(Exception ex)
                     {
+                        mnuProgress.me.Close();
                         mnuMsg.Info(string.Format("{0}\n{1}", UIManager.Translate("lblImportFailed"), ex.ToString()), UIManager.Translate("lblOK"), null, TextAlignment.Center);
                     }
                 },

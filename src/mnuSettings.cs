@@ -135,13 +135,12 @@ public class mnuSettings : Window
         // isLoading is cleared only after all check boxes are set; earlier change events are
         // ignored.
         isLoading = false;
-
-        lblMusicTitle.text = string.Format("{0}: Arcadia & Frozen Star", UIManager.Translate("lblMusicTitle"));
     }
     public override void OnTranslate(bool isLanguageChanged)
     {
         lblLanguage.bitmapFont = UIManager.selectedFont;
         lblLanguage.text = UIManager.Translate("languagespoken");
+        lblMusicTitle.text = string.Format("{0}: Arcadia & Frozen Star", UIManager.Translate("lblMusicTitle"));
     }
     public void OnMusicChange()
     {

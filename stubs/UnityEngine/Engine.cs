@@ -96,7 +96,7 @@ namespace UnityEngine
 			if (c.frame >= Time.frameCount) return false;
 			switch (c.wait)
 			{
-				case WWW w: return w.isDone;
+				case WWW w: w.Wait(); return w.isDone;
 				case Coroutine o: return o.done;
 				default: return true;
 			}

@@ -1,5 +1,6 @@
 // Stands in for the Unity engine's WWW: an HTTP GET run on another thread over HttpClient (file:// reads the file).
 // Only loopback hosts are contacted; any other host ends in an error, as a machine without a network would report.
+// A coroutine yielding an unfinished WWW blocks its frame until it ends (Engine), so game time never outruns a download.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -11,6 +12,7 @@ namespace UnityEngine
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
 		volatile bool done;
+		readonly Task task;
 		byte[] data;
 		string err;
 		long received, total;
@@ -26,7 +28,7 @@ namespace UnityEngine
 		public WWW(string url)
 		{
 			this.url = url;
-			Task.Run(() => Fetch(url));
+			task = Task.Run(() => Fetch(url));
 		}
 
 		async Task Fetch(string u)
@@ -55,5 +57,6 @@ namespace UnityEngine
 
 		public void LoadImageIntoTexture(Texture2D tex) { if (done && data != null) tex.LoadImage(data); }
 		public void Dispose() { }
+		internal void Wait() { task.Wait(TimeSpan.FromSeconds(40)); }
 	}
 }
