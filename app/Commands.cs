@@ -132,23 +132,20 @@ static class Commands
 	}
 
 	/// <summary>
-	/// The active object at the path; failing that, the row or button
-	/// holding a label with that text. The topmost window wins when several match.
+	/// The active objects at the path and the rows or buttons holding a label whose first line
+	/// is that text; the topmost window wins, so a list row beats the map's tag of the same name.
 	/// </summary>
 	static GameObject Find(string path)
 	{
 		List<GameObject> active = Active();
 		List<GameObject> found = active.Where(go => Matches(go, path.Split('/'))).ToList();
-		if (found.Count == 0)
+		foreach (GameObject go in active)
 		{
-			foreach (GameObject go in active)
-			{
-				UILabel label = go.GetComponent<UILabel>();
-				if (label == null || label.text != path) continue;
-				Transform t = go.transform;
-				while (t != null && t.GetComponent<BoxCollider>() == null) t = t.parent;
-				found.Add(t != null ? t.gameObject : go);
-			}
+			UILabel label = go.GetComponent<UILabel>();
+			if (label == null || label.text == null || label.text.Split('\n')[0] != path) continue;
+			Transform t = go.transform;
+			while (t != null && t.GetComponent<BoxCollider>() == null) t = t.parent;
+			found.Add(t != null ? t.gameObject : go);
 		}
 		if (found.Count == 0) throw new Exception("nothing active at " + path);
 		return found.OrderByDescending(Depth).First();

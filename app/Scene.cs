@@ -248,6 +248,10 @@ static class Scene
 		fs.scrFilters = fs.pnlFilters.GetComponent<UIScrollView>();
 		fs.tblFilters = Obj("tblFilters", fs.pnlFilters.transform, typeof(UITable)).GetComponent<UITable>();
 		fs.pfbFilterItem = Prefab("pfbFilterItem", typeof(FilterItem), typeof(BoxCollider));
+		fs.btnToggle = Button("btnToggle", fs.transform);
+		fs.lblToggle = Label("lblToggle", fs.btnToggle.transform);
+		fs.btnAction = Button("btnAction", fs.transform);
+		fs.lblAction = Label("lblAction", fs.btnAction.transform);
 
 		mnuHelp hlp = Window<mnuHelp>("mnuHelp", ui, windows);
 		hlp.pnlHelp = Obj("pnlHelp", hlp.transform, typeof(UIPanel), typeof(UIScrollView)).GetComponent<UIScrollView>();
@@ -317,7 +321,8 @@ static class Scene
 		Window<mnuOptions>("mnuOptions", ui, windows);
 		mnuPopupSelect popup = Window<mnuPopupSelect>("mnuPopupSelect", ui, windows);
 		popup.btnToggle = Button("btnToggle", popup.transform);
-		popup.lblToggle = popup.btnToggle.GetComponentInChildren<UILabel>();
+		// Its caption goes with it: single-choice pickers hide the button.
+		popup.lblToggle = Label("lblToggle", popup.btnToggle.transform);
 		popup.pfbPopupSelectItem = Prefab("pfbPopupSelectItem", typeof(PopupSelectItem), typeof(BoxCollider));
 		Window<mnuProgress>("mnuProgress", ui, windows);
 		Window<mnuSettings>("mnuSettings", ui, windows);
@@ -343,6 +348,16 @@ static class Scene
 		stats.pfbStatsItem = Prefab("pfbStatsItem", typeof(StatsItem), typeof(BoxCollider));
 
 		foreach (Window w in windows) Fill(w);
+		foreach (Window w in windows)
+		{
+			string[] keys;
+			if (!captions.TryGetValue(w.name, out keys)) continue;
+			foreach (string key in keys)
+			{
+				string[] k = key.Split('>');
+				w.labels.Add(Label(k[0], k.Length > 1 ? Under(w.transform, k[1]) : w.transform));
+			}
+		}
 		// The input fields show their text in the labels beside them.
 		filter.btnName.label = filter.txtName;
 		fs.txtFilename.label = fs.lblFilename;
@@ -356,6 +371,56 @@ static class Scene
 		foreach (Window w in windows) w.gameObject.SetActive(false);
 		flight.gameObject.SetActive(false);
 		NativeAdsDebugInterstitial.me.gameObject.SetActive(false);
+	}
+
+	/// <summary>
+	/// The static captions of each window: a label named after its language key ("key>object"
+	/// puts it on the button or row it captions), translated whenever the window shows.
+	/// </summary>
+	static readonly Dictionary<string, string[]> captions = new Dictionary<string, string[]>
+	{
+		{ "mnuFilter", new[] { "lblFilterTitle", "FilterFor>btnFilterFor", "lblName>btnName", "lblStarClasses>btnStarClasses",
+			"lblPlanetClasses>btnPlanetClasses", "lblTempClasses>btnTempClasses", "lblCompClasses>btnCompClasses",
+			"lblAtmosClasses>btnAtmosClasses", "lblHabClasses>btnHabClasses", "lblSort>btnSortBy", "lblDiscMethods>btnDiscMehod",
+			"lblApply>btnApply", "lblReset>btnReset", "lblOpen>btnOpen", "lblSave>btnSave", "lblClose>btnClose" } },
+		{ "mnuFilterSelect", new[] { "lblDelete>btnDelete", "lblClose>btnClose" } },
+		{ "mnuPopupSelect", new[] { "lblApply>btnSave", "lblClose>btnClose" } },
+		{ "mnuStats", new[] { "lblPlanets>btnPlanets", "lblStars>btnStars", "lblStatistics>btnStats", "lblClose>btnClose",
+			"PlanetTempClass.Cold>pnlPlanetsPage", "PlanetTempClass.Warm>pnlPlanetsPage", "PlanetTempClass.Hot>pnlPlanetsPage",
+			"PlanetMassClass.Mercurian>pnlPlanetsPage", "PlanetMassClass.Subterran>pnlPlanetsPage", "PlanetMassClass.Terran>pnlPlanetsPage",
+			"PlanetMassClass.Superterran>pnlPlanetsPage", "PlanetMassClass.Neptunian>pnlPlanetsPage", "PlanetMassClass.Jovian>pnlPlanetsPage" } },
+		{ "mnuSpeed", new[] { "lblSimulationSpeed", "lblReset>btnReset" } },
+		{ "mnuOptions", new[] { "lblSearchWeb>btnInternet", "lblShowOrbits>btnOrbits", "lblSizeComparison>btnMeasure",
+			"lblHabitableZone>btnHabitability", "lblGlossary>btnGlossary" } },
+		{ "mnuMeasure", new[] { "lblSizeComparison", "lblShowStars>btnStars", "lblClose>btnClose" } },
+		{ "mnuSettings", new[] { "lblSettings", "lblMusic>sldMusic", "lblSound>sldSound", "lblShowFPS>chkShowFPS",
+			"lblShowLabels>chkShowLabels", "lblHDTextures>chkHDTextures", "lblSmallScreen>chkSmallScreen", "lblKeepAwake>chkKeepAwake",
+			"lblSettingsLanguage>btnLanguage", "lblDisconnectDropbox>btnDisconnectDropbox", "lblClose>btnClose" } },
+		{ "mnuLanguage", new[] { "lblChooseLanguage", "lblClose>btnClose" } },
+		{ "mnuHelp", new[] { "lblHelp", "lblClose>btnClose" } },
+		{ "mnuProgress", new[] { "lblOK>btnOK" } },
+		{ "mnuAd", new[] { "lblBuy>btnBuy", "lblClose>btnClose" } },
+		{ "mnuImport", new[] { "lblLink>btnLink", "lblCatalogueHome>btnPRIDETIX", "lblConfirmedPlanets>btnConfirmed",
+			"lblUnconfirmedPlanets>btnUnconfirmed", "lblKeplerCandidates>btnKepler", "lblImport>btnImport", "lblImportInfo>pnlDownload",
+			"lblClose>btnClose" } },
+		{ "mnuFeed", new[] { "lblSpaceNews", "lblFAQ>btnFAQ", "lblMoreApps>btnMoreApps", "lblShare>btnShare", "lblTwitter>btnTwitter",
+			"lblClose>btnClose" } },
+		{ "mnuMoreApps", new[] { "lblMoreApps", "lblClose>btnClose" } },
+	};
+
+	static UILabel Label(string name, Transform parent)
+	{
+		return Obj(name, parent, typeof(UILabel)).GetComponent<UILabel>();
+	}
+
+	static Transform Under(Transform t, string name)
+	{
+		foreach (Transform c in t)
+		{
+			Transform found = c.name == name ? c : Under(c, name);
+			if (found != null) return found;
+		}
+		return null;
 	}
 
 	static T Cell<T>(string name, Transform parent) where T : MonoBehaviour
