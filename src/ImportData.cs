@@ -29,6 +29,35 @@ public class ImportData
         starStatsMissing = 0;
         starsByName = new Dictionary<string, StarData>();
         missingStars = new HashSet<string>();
+
+        // The home system is built in, so systems[0] is Sol whatever the catalogue holds; rows
+        // naming Sol join its star.
+        StarData sol = new StarData { name = "Sol", spectrum = "G2V", mass = 1, radius = 1, age = 4.6f, habZoneMin = 0.953f, habZoneMax = 1.374f };
+        sol.Init();
+        starsByName.Add(sol.name, sol);
+        stars.Add(sol);
+        systems.Add(new SystemData { name = sol.name, stars = { sol } });
+        for (int i = 0; i < 8; i++)
+        {
+            sol.planets.Add(new PlanetData());
+        }
+        planets.AddRange(sol.planets);
+        sol.planets[0].Predefine("Mercury", "Mercury", PlanetTempClass.Hot, PlanetMassClass.Mercurian, PlanetHabClass.NonHabitable, PlanetAtmosClass.NoAtmosphere, PlanetCompClass.Iron,
+            0.055f, 0.383f, 0.979f, 0.375f, 0.379f, 410, 440, 0, 87.97f, 0.387f, 0.206f, 7, 0, false, true, 0, PlanetDiscMethod.Undefined);
+        sol.planets[1].Predefine("Venus", "Venus", PlanetTempClass.Hot, PlanetMassClass.Terran, PlanetHabClass.Hyperthermoplanet, PlanetAtmosClass.MetalsRich, PlanetCompClass.RockyIron,
+            0.815f, 0.949f, 0.954f, 0.905f, 0.927f, 300, 737, 0, 224.7f, 0.723f, 0.007f, 3.4f, 0, false, true, 0, PlanetDiscMethod.Undefined);
+        sol.planets[2].Predefine("Earth", "Earth", PlanetTempClass.Warm, PlanetMassClass.Terran, PlanetHabClass.Mesoplanet, PlanetAtmosClass.MetalsRich, PlanetCompClass.RockyIron,
+            1, 1, 1, 1, 1, 255, 288, 0, 365.26f, 1, 0.017f, 0, 0, true, true, 0, PlanetDiscMethod.Undefined);
+        sol.planets[3].Predefine("Mars", "Mars", PlanetTempClass.Cold, PlanetMassClass.Subterran, PlanetHabClass.Hypopsychroplanet, PlanetAtmosClass.MetalsRich, PlanetCompClass.RockyIron,
+            0.107f, 0.532f, 0.711f, 0.378f, 0.448f, 206, 210, 0, 686.98f, 1.524f, 0.093f, 1.9f, 0, false, true, 0, PlanetDiscMethod.Undefined);
+        sol.planets[4].Predefine("Jupiter", "Jupiter", PlanetTempClass.Cold, PlanetMassClass.Jovian, PlanetHabClass.NonHabitable, PlanetAtmosClass.HydrogenRich, PlanetCompClass.Gas,
+            317.8f, 11.21f, 0.226f, 2.529f, 5.324f, 112, 165, 0, 4332.6f, 5.203f, 0.049f, 1.3f, 0, false, true, 0, PlanetDiscMethod.Undefined);
+        sol.planets[5].Predefine("Saturn", "Saturn", PlanetTempClass.Cold, PlanetMassClass.Jovian, PlanetHabClass.NonHabitable, PlanetAtmosClass.HydrogenRich, PlanetCompClass.Gas,
+            95.2f, 9.45f, 0.113f, 1.066f, 3.174f, 83, 134, 0, 10759, 9.537f, 0.057f, 2.5f, 0, false, true, 0, PlanetDiscMethod.Undefined);
+        sol.planets[6].Predefine("Uranus", "Uranus", PlanetTempClass.Cold, PlanetMassClass.Neptunian, PlanetHabClass.NonHabitable, PlanetAtmosClass.HydrogenRich, PlanetCompClass.Gas,
+            14.5f, 4.01f, 0.225f, 0.902f, 1.902f, 58, 76, 0, 30687, 19.19f, 0.046f, 0.8f, 0, false, true, 1781, PlanetDiscMethod.Imaging);
+        sol.planets[7].Predefine("Neptune", "Neptune", PlanetTempClass.Cold, PlanetMassClass.Neptunian, PlanetHabClass.NonHabitable, PlanetAtmosClass.HydrogenRich, PlanetCompClass.Gas,
+            17.1f, 3.88f, 0.293f, 1.136f, 2.099f, 46, 72, 0, 60190, 30.07f, 0.009f, 1.8f, 0, false, true, 1846, PlanetDiscMethod.Astrometry);
     }
 
     /// <summary>

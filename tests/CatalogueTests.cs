@@ -46,18 +46,19 @@ public class CatalogueTests
 		return failed;
 	}
 
+	// The built-in home system is left out of the lists these tests compare.
 	static string Planets(bool sort = false)
 	{
 		List<PlanetData> planets;
 		mnuFilter.FilterPlanets(out planets, sort);
-		return string.Join(", ", planets.Select(p => p.name));
+		return string.Join(", ", planets.Where(p => p.system != GalaxyManager.solSystem).Select(p => p.name));
 	}
 
 	static string Stars(bool sort = false)
 	{
 		List<StarData> stars;
 		mnuFilter.FilterStars(out stars, sort);
-		return string.Join(", ", stars.Select(s => s.name));
+		return string.Join(", ", stars.Where(s => s.system != GalaxyManager.solSystem).Select(s => s.name));
 	}
 
 	[Fact]
@@ -92,15 +93,15 @@ public class CatalogueTests
 		mnuFilter.currentFilter.name = "TA";
 		Assert.Equal("Beta", Stars());
 
-		StarData alpha = GalaxyManager.stars[0];
+		StarData alpha = GalaxyManager.stars[1];
 		Assert.True(alpha.HasPlanetClasses(PlanetMassClass.Terran));
 		Assert.False(alpha.HasPlanetClasses(PlanetMassClass.Neptunian));
 		Assert.True(alpha.HasPlanetTempClasses(PlanetTempClass.Hot | PlanetTempClass.Cold));
 		Assert.False(alpha.HasPlanetHabClasses(PlanetHabClass.Psychroplanet));
-		Assert.True(GalaxyManager.stars[1].HasPlanetHabClasses(PlanetHabClass.Psychroplanet));
-		Assert.False(GalaxyManager.stars[1].HasPlanetHabClasses(PlanetHabClass.Mesoplanet));
+		Assert.True(GalaxyManager.stars[2].HasPlanetHabClasses(PlanetHabClass.Psychroplanet));
+		Assert.False(GalaxyManager.stars[2].HasPlanetHabClasses(PlanetHabClass.Mesoplanet));
 		// Gamma b's habitability is not given, so it passes any mask.
-		Assert.True(GalaxyManager.stars[2].HasPlanetHabClasses(0));
+		Assert.True(GalaxyManager.stars[3].HasPlanetHabClasses(0));
 	}
 
 	[Theory]
@@ -163,13 +164,13 @@ public class CatalogueTests
 	{
 		Load(Small);
 		Assert.Equal("failed", Load("P. Name,S. Name,S. Colour\nX b,X,red\n"));
-		// The earlier catalogue stays.
-		Assert.Equal(5, GalaxyManager.planets.Count);
+		// The earlier catalogue stays: the home system's eight planets and the table's five.
+		Assert.Equal(13, GalaxyManager.planets.Count);
 	}
 
 	[Theory]
-	[InlineData(NativeAPIVersionType.Full, 1004)]
-	[InlineData(NativeAPIVersionType.Free, 4)]
+	[InlineData(NativeAPIVersionType.Full, 1012)]
+	[InlineData(NativeAPIVersionType.Free, 12)]
 	public void Builds_other_than_Full_read_1000_rows_fewer(NativeAPIVersionType version, int planets)
 	{
 		StringBuilder csv = new StringBuilder("P. Name,S. Name,S. Distance (pc),S. RA (hrs),S. DEC (deg)\n");
@@ -203,13 +204,14 @@ public class CatalogueTests
 		};
 		for (int i = 0; i < rows.Length; i++) ImportData.ImportFields(i, rows[i], fields);
 
-		Assert.Equal(new[] { "A", "B" }, ImportData.stars.Select(s => s.name));
-		Assert.Equal(new[] { "A b", "A c" }, ImportData.stars[0].planets.Select(p => p.name));
-		Assert.Equal(3, ImportData.planets.Count);
+		// The home system comes first, built in.
+		Assert.Equal(new[] { "Sol", "A", "B" }, ImportData.stars.Select(s => s.name));
+		Assert.Equal(new[] { "A b", "A c" }, ImportData.stars[1].planets.Select(p => p.name));
+		Assert.Equal(11, ImportData.planets.Count);
 		Assert.Equal(2, ImportData.starStatsMissing);
 		// A and B stand at the same place, so they form one system.
-		Assert.Single(ImportData.systems);
-		Assert.Equal(2, ImportData.systems[0].stars.Count);
+		Assert.Equal(2, ImportData.systems.Count);
+		Assert.Equal(2, ImportData.systems[1].stars.Count);
 		ImportData.Reset();
 	}
 

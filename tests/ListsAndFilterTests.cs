@@ -104,14 +104,15 @@ public class ListsAndFilterTests
 	public void Statistics_count_the_catalogue_and_a_class_cell_or_named_row_opens_its_list_or_flies_there()
 	{
 		string[][] rows = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "catalogue.csv")).Skip(1).Select(l => l.Split(',')).ToArray();
-		int coldJovian = rows.Count(r => r[1] == "Cold" && r[2] == "Jovian");
+		// The built-in home system adds Sol and its eight planets, Jupiter and Saturn cold Jovians.
+		int coldJovian = rows.Count(r => r[1] == "Cold" && r[2] == "Jovian") + 2;
 		int mStars = rows.Where(r => r[23].StartsWith("M")).Select(r => r[21]).Distinct().Count();
-		int stars = rows.Select(r => r[21]).Distinct().Count();
+		int stars = rows.Select(r => r[21]).Distinct().Count() + 1;
 
 		string[] screens = Screens(AppRun.Run(Start + "click mnuMain/btnStats\nclick mnuStats/btnStats\nscreen\nclick mnuStats/btnStars\nscreen\n"
 			+ "click mnuStats/btnPlanets\nscreen\nclick ColdJovian\nscreen\n"
 			+ "click mnuMain/btnStats\nclick mnuStats/btnStats\nclick \"HR 8799 c\"\nwait 15\nscreen"));
-		Assert.Contains("lblDetail: Total number of planets\n  mnuStats/pnlStatsPage/tblStats/pfbStatsItem(Clone)/lblValue: " + rows.Length + "\n", screens[0]);
+		Assert.Contains("lblDetail: Total number of planets\n  mnuStats/pnlStatsPage/tblStats/pfbStatsItem(Clone)/lblValue: " + (rows.Length + 8) + "\n", screens[0]);
 		Assert.Contains("lblDetail: Total number of stars\n  mnuStats/pnlStatsPage/tblStats/pfbStatsItem(Clone)/lblValue: " + stars + "\n", screens[0]);
 		Assert.Contains("StarM/lblValue: M (red) | " + mStars + "\n", screens[1]);
 		Assert.Contains("ColdJovian/lblValue: " + coldJovian + "\n", screens[2]);

@@ -35,6 +35,13 @@ public class NavigationTests
 		Assert.DoesNotContain("mnuLanguage", second);
 		Assert.DoesNotContain("New install", second);
 		Assert.Contains("state: Starfield; system: Sol;", second);
+
+		// The Free build reads 1000 rows fewer than the shipped catalogue holds: the home system alone.
+		string free = AppRun.Run("wait 3\nscreen\nclick English\ntap Sol\nwait 6\nclick mnuMain/btnInfo\nscreen", "--version", "Free");
+		Assert.Contains("windows: mnuLanguage", free);
+		Assert.DoesNotContain("Tags/Proxima Centauri/", free);
+		Assert.Contains("state: ArrivedAtSystem; system: Sol;", free);
+		Assert.Contains("lblData: Earth, Warm Terran", free);
 	}
 
 	[Fact]

@@ -24,32 +24,6 @@ public class ServicesJobTests
 		+ "<app id=\"org.example.beta\" name=\"Beta\" url=\"http://127.0.0.1/beta\"><description lang=\"en\">Beta app</description></app>"
 		+ "</moreapps>";
 
-	static readonly Lazy<string> bigCatalogue = new Lazy<string>(MakeCatalogue);
-
-	/// <summary>
-	/// Non-Full builds import 1000 rows fewer than the catalogue holds: Sol's rows first, then
-	/// enough made-up systems that some rows remain.
-	/// </summary>
-	static string MakeCatalogue()
-	{
-		string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "data", "catalogue.csv"));
-		List<string> rows = lines.Take(1).Concat(lines.Skip(1).Where(l => l.Split(',')[21] == "Sol")).ToList();
-		string[] template = lines.Skip(1).First(l => l.Split(',')[21] != "Sol").Split(',');
-		for (int k = 0; k < 1100; k++)
-		{
-			string[] r = (string[])template.Clone();
-			r[0] = "Made " + k + " b";
-			r[21] = "Made " + k;
-			r[29] = (2 + k * 0.01).ToString(System.Globalization.CultureInfo.InvariantCulture);
-			r[30] = (k % 24).ToString();
-			r[31] = (k % 80 - 40).ToString();
-			rows.Add(string.Join(",", r));
-		}
-		string path = Path.Combine(AppRun.NewFolder(), "big.csv");
-		File.WriteAllLines(path, rows);
-		return path;
-	}
-
 	/// <summary>
 	/// Serves body at a free port of 127.0.0.1 until disposed; returns the listener and its URL.
 	/// </summary>
@@ -147,12 +121,12 @@ public class ServicesJobTests
 	public void Unlock_offer_purchase_is_refused_and_free_kindle_build_opens_the_store()
 	{
 		string commands = Start + "click btnUnlock\nclick mnuAd/btnBuy\nscreen";
-		string iap = AppRun.Run(commands, "--version", "IAP", "--catalogue", bigCatalogue.Value);
+		string iap = AppRun.Run(commands, "--version", "IAP");
 		Assert.Contains("Billing: purchase org.example.program.unlock: not purchased", iap);
 		// The offer stays open under the message: nothing was unlocked.
 		Assert.Contains("windows: mnuAd, mnuMsg", iap);
 		Assert.Contains("mnuMsg/lblMsg: The purchase did not go through. | not purchased", iap);
-		string kindle = AppRun.Run(commands, "--version", "Free", "--target", "AmazonKindle", "--catalogue", bigCatalogue.Value);
+		string kindle = AppRun.Run(commands, "--version", "Free", "--target", "AmazonKindle");
 		Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=org.example.exoplanetexplorer", kindle);
 		Assert.DoesNotContain("Billing:", kindle);
 	}
@@ -160,10 +134,10 @@ public class ServicesJobTests
 	[Fact]
 	public void Interstitial_without_an_ad_still_opens_the_window_and_debug_build_shows_its_own()
 	{
-		string ads = AppRun.Run(Start + "click btnFilter\nscreen", "--version", "IAP", "--catalogue", bigCatalogue.Value);
+		string ads = AppRun.Run(Start + "click btnFilter\nscreen", "--version", "IAP");
 		Assert.Contains("windows: mnuFilter\n", ads);
 		string debug = AppRun.Run(Start + "click btnOptions\nscreen\nclick NativeAdsDebugInterstitial/btnClose\nscreen",
-			"--version", "Free", "--debug", "--catalogue", bigCatalogue.Value);
+			"--version", "Free", "--debug");
 		Assert.Contains("windows: \n", debug);
 		Assert.Contains("NativeAdsDebugInterstitial/lblCaption: Debug interstitial", debug);
 		Assert.Contains("windows: mnuOptions\n", debug);

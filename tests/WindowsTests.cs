@@ -114,16 +114,18 @@ public class WindowsJobTests
 	{
 		string data = AppRun.NewFolder();
 		string output = AppRun.RunIn(data, Start + "click btnImport\nclick btnLink\nclick btnPRIDETIX\nclick btnImport\nwait 1\nscreen\n"
-			+ "click nova.csv\nwait 10\nscreen", "--dropbox", Dropbox(data));
+			+ "click nova.csv\nwait 10\nscreen\nkey Escape\nwait 5\nscreen", "--dropbox", Dropbox(data));
 		string[] screens = output.Split("> screen");
 		Assert.Contains("OpenURL: http://apps.example/pridetix-home.html", output);
 		Assert.Contains("tblSelect/nova.csv/lblFilename: nova.csv", screens[1]);
 		Assert.Contains("tblSelect/bad.csv/lblFilename: bad.csv", screens[1]);
 		Assert.DoesNotContain("notes.txt", screens[1]);
 		Assert.Contains("windows: \n", screens[2]);
-		Assert.Contains("state: ArrivedAtSystem; system: Nova;", screens[2]);
-		Assert.Contains("Tags/Nova b/lblCaption: Nova b", screens[2]);
-		Assert.DoesNotContain("Tags/Sol/", screens[2]);
+		Assert.Contains("state: ArrivedAtSystem; system: Sol;", screens[2]);
+		Assert.Contains("Tags/Earth/lblCaption: Earth", screens[2]);
+		Assert.Contains("Tags/Nova/lblCaption: Nova", screens[3]);
+		Assert.Contains("Tags/Sol/lblCaption: Sol", screens[3]);
+		Assert.DoesNotContain("Tags/Proxima Centauri/", screens[3]);
 		Assert.True(File.Exists(Path.Combine(data, "nova.csv")));
 	}
 
