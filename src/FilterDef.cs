@@ -10,7 +10,11 @@ public class FilterDef
 {
     public FilterFor filterFor = FilterFor.Planet;
     public string name = string.Empty;
-    public string filterName;
+    /// <summary>
+    /// A filter that was given no name reads "No filter" in the language in force when it shows.
+    /// </summary>
+    public string filterName { get { return givenName ?? UIManager.Translate("lblNoFilter"); } set { givenName = value; } }
+    string givenName;
     public bool isPreset = false;
     public bool newPlanets = false;
 
@@ -26,11 +30,6 @@ public class FilterDef
 
     public PlanetFilterSort planetSort = PlanetFilterSort.Name;
     public StarFilterSort starSort = StarFilterSort.Name;
-
-    public FilterDef()
-    {
-        filterName = UIManager.Translate("lblNoFilter");
-    }
 
     /// <summary>
     /// Every field is a value or a string, so a shallow copy is a full one.

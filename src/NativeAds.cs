@@ -65,11 +65,22 @@ public static class NativeAds {
 
 	/// <summary>
 	/// onComplete always runs (true only when an ad was shown), so the window the user asked for
-	/// opens either way. A debug build shows the debug interstitial instead of the networks' ads.
+	/// opens either way. A debug build shows the debug interstitial instead of the networks' ads,
+	/// under the queue's cooldown: closing it counts as a show.
 	/// </summary>
 	public static void ShowInterstitialOnCooldown(Action<bool> onComplete) {
 		if (isAdsEnabled && NativeAPI.me.isDebug) {
-			NativeAdsDebugInterstitial.Show(onComplete);
+			if (Time.time - NativeAdInterstitialQueue.cooldownTime > NativeAdInterstitialQueue.cooldown || NativeAdInterstitialQueue.cooldownTime == 0) {
+				NativeAdsDebugInterstitial.Show(delegate(bool result) {
+					NativeAdInterstitialQueue.cooldownTime = Time.time;
+					if (onComplete != null) {
+						onComplete(result);
+					}
+				});
+			}
+			else if (onComplete != null) {
+				onComplete(false);
+			}
 		}
 		else if (isAdsEnabled && queue != null) {
 			queue.ShowOnCooldown(onComplete);

@@ -81,6 +81,12 @@ public class TagItem : MonoBehaviour {
 
 		void Update()
 		{
+			// Labels switched off in the settings hide every tag.
+			if ( !Settings.me.showTags )
+			{
+				lblCaption.gameObject.SetActive( false );
+				return;
+			}
 			Camera cam = GalaxyManager.me.cam3D;
 			if ( target != null )
 			{

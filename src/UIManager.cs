@@ -174,7 +174,8 @@ public class UIManager : MonoBehaviour
     {
         if (me == null || mnuMain.me == null || mnuFlightMode.me == null) return;
         if (me.flightMode && (GalaxyManager.actions.Count > 0
-            || (GalaxyManager.state != GalaxyState.Starfield && GalaxyManager.state != GalaxyState.InSystem)))
+            || (GalaxyManager.state != GalaxyState.Starfield && GalaxyManager.state != GalaxyState.ArrivedAtSystem
+            && GalaxyManager.state != GalaxyState.InSystem)))
             me.flightMode = false;
         mnuMain.me.gameObject.SetActive(!me.flightMode);
         mnuFlightMode.me.gameObject.SetActive(me.flightMode);

@@ -203,7 +203,7 @@ public class mnuInfo2 : Window
     private void ReloadStars()
     {
         infoItems.Clear();
-        lblNameHeader.text = UIManager.Translate("lblPlanet");
+        lblNameHeader.text = UIManager.Translate("lblStar");
         lblDataHeader.text = mnuFilter.currentFilter.starSortText;
         pnlItems.ResetPosition();
         pnlItems.UpdatePosition();

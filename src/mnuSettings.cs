@@ -23,9 +23,8 @@ public class mnuSettings : Window
     /// </summary>
     private bool isLoading = true;
     /// <summary>
-    /// Each slider flag swallows exactly one onChange; OnOpen sets the sliders once, so the first
-    /// change it fires is ignored. If setting an unchanged value fires no event, the next real user
-    /// change is the one ignored.
+    /// Each slider flag swallows the onChange that OnOpen's own setting of the slider fires; OnOpen
+    /// clears both once the sliders are set, as setting an unchanged value fires no event.
     /// </summary>
     private bool isMusicLoading = true;
     private bool isSoundLoading = true;
@@ -125,6 +124,8 @@ public class mnuSettings : Window
         base.OnOpen();
         sldMusic.value = Settings.me.musicVolume;
         sldSound.value = Settings.me.sfxVolume;
+        isMusicLoading = false;
+        isSoundLoading = false;
         chkHDTextures.isChecked = Settings.me.hdTextures;
         chkShowFPS.isChecked = Settings.me.showFPS;
         chkShowLabels.isChecked = Settings.me.showTags;

@@ -38,6 +38,7 @@ public class ListsAndFilterTests
 		Assert.Contains("lblDataHeader: Name", screens[0]);
 		Assert.Contains("wrpItems/A/lblName: 47 Ursae Majoris b\n  mnuInfo2/pnlInfo/pnlItems/wrpItems/B/lblName: 47 Ursae Majoris c\n  mnuInfo2/pnlInfo/pnlItems/wrpItems/C/lblName: 51 Pegasi b", screens[0]);
 		Assert.Contains("state: ArrivedAtSystem; system: 51 Pegasi;", screens[1]);
+		Assert.Contains("lblNameHeader: Star\n", screens[2]);
 		Assert.Contains("lblDataHeader: Number of planets", screens[2]);
 		Assert.Contains("wrpItems/B/lblData: 8", screens[2]);
 		Assert.Contains("wrpItems/C/lblName: TRAPPIST-1\n  mnuInfo2/pnlInfo/pnlItems/wrpItems/C/lblData: 7", screens[2]);

@@ -81,10 +81,13 @@ public class NavigationTests
 	[Fact]
 	public void Free_flight_moves_and_steers_the_camera_and_its_toolbar_opens_the_menus()
 	{
-		string output = AppRun.Run(Ready + "click mnuMain/btnHome\nscreen\nclick mnuFlightMode/btnFlight\nscreen\n"
+		string output = AppRun.Run(Ready + "tap Sol\nwait 6\nclick mnuMain/btnHome\nscreen\nclick mnuFlightMode/btnFlight\nkey Escape\nwait 5\n"
+			+ "click mnuMain/btnHome\nscreen\nclick mnuFlightMode/btnFlight\nscreen\n"
 			+ "click mnuMain/btnHome\nslide mnuFlightMode/sldSpeed 1\nswipe 60 0\nwait 6\nclick mnuFlightMode/btnInfo\nscreen\n"
 			+ "click mnuFlightMode/btnFilter\nscreen\nclick mnuFilter/btnClose\nclick mnuFlightMode/btnFlight\nscreen");
-		string[] screens = output.Split("> screen").Skip(1).ToArray();
+		string[] screens = output.Split("> screen").Skip(2).ToArray();
+		// A system just arrived at allows free flight too.
+		Assert.Contains("state: ArrivedAtSystem; system: Sol; target: StarfieldTarget2; speed: Realtime; flight mode: on", output);
 		Assert.Contains("flight mode: on", screens[0]);
 		Assert.Contains("buttons: mnuFlightMode/btnFlight mnuFlightMode/btnInfo mnuFlightMode/btnList", screens[0]);
 		Assert.DoesNotContain("mnuMain/btnBack", screens[0]);

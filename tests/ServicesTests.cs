@@ -136,11 +136,14 @@ public class ServicesJobTests
 	{
 		string ads = AppRun.Run(Start + "click btnFilter\nscreen", "--version", "IAP");
 		Assert.Contains("windows: mnuFilter\n", ads);
-		string debug = AppRun.Run(Start + "click btnOptions\nscreen\nclick NativeAdsDebugInterstitial/btnClose\nscreen",
-			"--version", "Free", "--debug");
-		Assert.Contains("windows: \n", debug);
-		Assert.Contains("NativeAdsDebugInterstitial/lblCaption: Debug interstitial", debug);
-		Assert.Contains("windows: mnuOptions\n", debug);
+		string[] debug = AppRun.Run(Start + "click btnOptions\nscreen\nclick NativeAdsDebugInterstitial/btnClose\nscreen\n"
+			+ "key Escape\nclick btnFilter\nscreen\nclick mnuFilter/btnClose\nwait 90\nclick btnFilter\nscreen", "--version", "Free", "--debug").Split("> screen");
+		Assert.Contains("windows: \n", debug[1]);
+		Assert.Contains("NativeAdsDebugInterstitial/lblCaption: Debug interstitial", debug[1]);
+		Assert.Contains("windows: mnuOptions\n", debug[2]);
+		// Within the cooldown the window opens at once; after it the interstitial shows again.
+		Assert.Contains("windows: mnuFilter\n", debug[3]);
+		Assert.Contains("NativeAdsDebugInterstitial/lblCaption: Debug interstitial", debug[4]);
 	}
 
 	[Fact]

@@ -59,29 +59,36 @@ public class WindowsJobTests
 	{
 		string data = AppRun.NewFolder();
 		string first = AppRun.RunIn(data, Start + "click btnSettings\nclick chkShowFPS\nclick chkShowLabels\nslide sldMusic 0\n"
-			+ "click btnMusic\nclick btnClose\nscreen");
+			+ "click btnMusic\nclick btnClose\nclick btnSettings\nslide sldSound 0.2\nclick btnClose\nscreen");
 		Assert.Contains("OpenURL: http://incompetech.com", first);
 		Assert.Contains("mnuMain/lblFPS:", first);
 		Assert.Contains("musicVolume\t0\n", Prefs(data));
 		Assert.Contains("isMusicMuted\t1", Prefs(data));
 		Assert.Contains("showTags\t0", Prefs(data));
+		Assert.DoesNotContain("Tags/", first);
+		// The first move of a slider in a second opening counts.
+		Assert.Contains("sfxVolume\t0.2\n", Prefs(data));
 
 		string second = AppRun.RunIn(data, "wait 8\nscreen\nclick btnImport\nclick btnLink\nclick btnClose\nclick btnSettings\nscreen\n"
-			+ "click btnDisconnectDropbox\nscreen");
+			+ "click btnDisconnectDropbox\nscreen\nclick chkShowLabels\nclick btnClose\nwait 1\nscreen");
 		string[] screens = second.Split("> screen");
 		Assert.Contains("mnuMain/lblFPS:", screens[1]);
 		Assert.Contains("mnuSettings/btnDisconnectDropbox", screens[2]);
 		Assert.DoesNotContain("btnDisconnectDropbox", screens[3]);
+		Assert.DoesNotContain("Tags/", screens[1]);
+		Assert.Contains("Tags/Sol/lblCaption: Sol", screens[4]);
 	}
 
 	[Fact]
 	public void Language_chooser_lists_each_language_in_its_own_tongue_and_the_choice_is_kept()
 	{
 		string data = AppRun.NewFolder();
-		string first = AppRun.RunIn(data, "wait 8\nscreen\nclick Deutsch");
+		string first = AppRun.RunIn(data, "wait 8\nscreen\nclick Deutsch\nclick btnFilter\nscreen");
 		Assert.Contains("windows: mnuLanguage", first);
 		Assert.Contains("/lblLanguage: English", first);
 		Assert.Contains("/lblLanguage: Deutsch", first);
+		// The unnamed filter made at the start reads in the language chosen since.
+		Assert.Contains("mnuFilter/lblFilter: Kein Filter - 107 Treffer", first);
 
 		string second = AppRun.RunIn(data, "wait 8\nclick btnSettings\nscreen\nclick btnLanguage\nclick English\nscreen");
 		int switched = second.IndexOf("> click English");
