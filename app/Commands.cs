@@ -55,11 +55,15 @@ static class Commands
 			case "tap": Tap(rest); break;
 			case "swipe":
 			{
+				// A finger's swipe reaches EasyTouch as many small moves, and OrbitCam checks its
+				// tilt limit before each one, so the delta goes out in steps of at most 10 pixels.
+				Vector2 delta = new Vector2(Num(w[1]), Num(w[2]));
+				int steps = Math.Max(1, (int)Math.Ceiling(Math.Max(Math.Abs(delta.x), Math.Abs(delta.y)) / 10f));
 				Gesture g = new Gesture();
-				g.deltaPosition = new Vector2(Num(w[1]), Num(w[2]));
+				g.deltaPosition = delta / steps;
 				UICamera.hoveredObject = null;
 				EasyTouch.Raise("On_SwipeStart", g);
-				EasyTouch.Raise("On_Swipe", g);
+				for (int i = 0; i < steps; i++) EasyTouch.Raise("On_Swipe", g);
 				EasyTouch.Raise("On_SwipeEnd", g);
 				break;
 			}
@@ -80,13 +84,13 @@ static class Commands
 			case "set":
 			{
 				// The label is the longest start of the rest that names a control, so labels with
-				// spaces need no quotes.
+				// spaces need no quotes; a label with no text after it empties its field.
 				string label = w[1], text = after;
 				foreach (GUIControl c in GUILayout.controls)
-					if (!string.IsNullOrEmpty(c.label) && rest.StartsWith(c.label + " ") && c.label.Length > label.Length)
+					if (!string.IsNullOrEmpty(c.label) && (rest == c.label || rest.StartsWith(c.label + " ")) && c.label.Length > label.Length)
 					{
 						label = c.label;
-						text = rest.Substring(label.Length + 1);
+						text = rest.Substring(Math.Min(rest.Length, label.Length + 1));
 					}
 				GUILayout.SetValue(label, text);
 				break;
@@ -167,7 +171,7 @@ static class Commands
 	/// <summary>
 	/// A click as NGUI makes one: press, release, click, with the object under the finger. A
 	/// switched-off collider takes no touch, and the touch blocker swallows touches meant for what
-	/// lies under the topmost dialog.
+	/// lies under the topmost dialog, as the debug interstitial does for everything but itself.
 	/// </summary>
 	static void Click(GameObject go, bool twice)
 	{
@@ -175,6 +179,11 @@ static class Commands
 		if (collider != null && !collider.enabled) throw new Exception(Shown(go) + " takes no touch now");
 		UIWidget blocker = UIManager.me != null ? UIManager.me.touchBlocker : null;
 		if (blocker != null && blocker.gameObject.activeInHierarchy && Depth(go) < blocker.depth)
+			throw new Exception(Shown(go) + " is under the open dialog");
+		// The debug interstitial covers the whole screen, above every window: while it shows,
+		// only its own buttons take a touch.
+		NativeAdsDebugInterstitial ad = NativeAdsDebugInterstitial.me;
+		if (ad != null && ad.gameObject.activeInHierarchy && !PathOf(go).StartsWith(PathOf(ad.gameObject) + "/"))
 			throw new Exception(Shown(go) + " is under the open dialog");
 		UICamera.hoveredObject = go;
 		for (int i = 0; i < (twice ? 2 : 1); i++)
@@ -202,13 +211,16 @@ static class Commands
 			EasyTouch.Raise("On_SimpleTap", g);
 			return;
 		}
-		TagItem tag = active.Select(go => go.GetComponent<TagItem>()).FirstOrDefault(t => t != null && (t.name == name || t.lblCaption.text == name));
+		// A tag whose caption is hidden shows nothing to touch.
+		TagItem tag = active.Select(go => go.GetComponent<TagItem>()).FirstOrDefault(t => t != null && (t.name == name || t.lblCaption.text == name)
+			&& t.lblCaption.gameObject.activeInHierarchy);
 		if (tag != null)
 		{
 			Click(tag.lblCaption.gameObject, false);
 			return;
 		}
-		GameObject other = active.FirstOrDefault(go => go.name == name || (go.GetComponent<UILabel>() != null && go.GetComponent<UILabel>().text == name));
+		GameObject other = active.FirstOrDefault(go => go.GetComponent<TagItem>() == null
+			&& (go.name == name || (go.GetComponent<UILabel>() != null && go.GetComponent<UILabel>().text == name)));
 		if (other == null) throw new Exception("nothing to tap named " + name);
 		Gesture gesture = new Gesture();
 		gesture.pickObject = other;
@@ -223,7 +235,8 @@ static class Commands
 	}
 
 	/// <summary>
-	/// What the screen shows: the open windows, the map's state and every visible text.
+	/// What the screen shows: the open windows, the map's state, every visible text, tick box and
+	/// slider.
 	/// </summary>
 	static void ShowScreen()
 	{
@@ -245,6 +258,11 @@ static class Commands
 			UILabel label = go.GetComponent<UILabel>();
 			if (label != null && !string.IsNullOrEmpty(label.text) && label.finalAlpha > 0.01f)
 				Console.WriteLine("  {0}: {1}", Shown(go), label.text.Replace("\n", " | "));
+			// A tick box and a slider show their state rather than a text; a scroll bar is no setting.
+			CheckItem check = go.GetComponent<CheckItem>();
+			if (check != null) Console.WriteLine("  {0}: [{1}]", Shown(go), check.isChecked ? "x" : " ");
+			UISlider slider = go.GetComponent<UISlider>();
+			if (slider != null && !(slider is UIScrollBar)) Console.WriteLine("  {0}: {1:0.00}", Shown(go), slider.value);
 		}
 		Console.WriteLine("buttons: " + string.Join(" ", active.Where(go => go.GetComponent<StandardButton>() != null || go.GetComponent<UIButton>() != null).Select(Shown)));
 	}

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using UnityEngine;
@@ -36,6 +37,8 @@ static class Program
 					case "--debug": Scene.debug = true; break;
 					case "--demo": demo = args[++i]; break;
 					case "--feed": NativeAPI.urlSpaceFeedXML = args[++i]; break;
+					// NativeAPI keeps this address private; it adds the store's file name (googleplay.xml) to it.
+					case "--moreapps": typeof(NativeAPI).GetField("urlMoreAppsXML", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, args[++i]); break;
 					case "--catalogue": Scene.catalogue = Path.GetFullPath(args[++i]); break;
 					default: throw new ArgumentException(args[i]);
 				}
@@ -44,7 +47,7 @@ static class Program
 		}
 		catch (Exception)
 		{
-			Console.Error.WriteLine("usage: App [--data DIR] [--dropbox DIR] [--version Free|IAP|Full] [--target NAME] [--debug] [--feed URL] [--catalogue FILE] [--demo GetMetaData|Restore]");
+			Console.Error.WriteLine("usage: App [--data DIR] [--dropbox DIR] [--version Free|IAP|Full] [--target NAME] [--debug] [--feed URL] [--moreapps URL] [--catalogue FILE] [--demo GetMetaData|Restore]");
 			return 2;
 		}
 

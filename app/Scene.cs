@@ -361,6 +361,8 @@ static class Scene
 		// The input fields show their text in the labels beside them.
 		filter.btnName.label = filter.txtName;
 		fs.txtFilename.label = fs.lblFilename;
+		// The message dialog's close button has no caption; it shows only when a Confirm asks for it.
+		msg.btnClose.SetActive(false);
 		foreach (Component c in new Component[] { gm, sm, oc, uim, tm, scene.GetComponentInChildren<Splash>() })
 			if (c != null) Fill(c);
 

@@ -71,7 +71,8 @@ public class ListsAndFilterTests
 	public void Filter_files_save_asks_before_overwriting_open_a_saved_one_or_a_preset_and_delete()
 	{
 		string folder = AppRun.NewFolder();
-		string[] screens = Screens(AppRun.RunIn(folder, Start + "click mnuMain/btnFilter\ntype btnName pegasi\n"
+		string[] screens = Screens(AppRun.RunIn(folder, Start + "click mnuMain/btnFilter\n"
+			+ "click btnOpen\nclick \"Kepler planets\"\nclick mnuFilterSelect/btnAction\nclick btnReset\ntype btnName pegasi\n"
 			+ "click btnSave\ntype txtFilename Mine\nclick mnuFilterSelect/btnAction\nclick btnReset\n"
 			+ "click btnSave\nclick mnuFilterSelect/btnAction\nscreen\nclick btnNo\nclick mnuFilterSelect/btnClose\n"
 			+ "click btnOpen\nclick Mine\nclick mnuFilterSelect/btnAction\nscreen\n"
@@ -82,6 +83,8 @@ public class ListsAndFilterTests
 		Assert.Contains("txtName: pegasi", screens[1]);
 		Assert.Contains("lblFilter: Stars by number of planets - 39 matches", screens[2]);
 		Assert.Contains("txtSort: Number of planets", screens[2]);
+		// An earlier filter's name does not stay behind in the name field.
+		Assert.DoesNotContain("txtName", screens[2]);
 		Assert.DoesNotContain("pfbFilterItem(Clone)/lblFilename: Mine", screens[3]);
 		Assert.False(File.Exists(Path.Combine(folder, "Mine.flt")));
 	}
@@ -95,6 +98,8 @@ public class ListsAndFilterTests
 			+ "click btnSave\nclick mnuFilterSelect/btnAction\nscreen\nclick btnOK\nclick mnuFilterSelect/btnClose\n"
 			+ "click btnOpen\nclick mnuFilterSelect/btnAction\nscreen\nclick btnOK\nclick Bad\nclick mnuFilterSelect/btnAction\nscreen"));
 		Assert.Contains("mnuMsg/lblMsg: Please enter a file name.", screens[0]);
+		// An info message has no close button.
+		Assert.DoesNotContain("mnuMsg/btnClose", screens[0]);
 		Assert.Contains("mnuMsg/lblMsg: Please select a filter first.", screens[1]);
 		Assert.Contains("mnuMsg/lblMsg: There is an error in XML document", screens[2]);
 		Assert.Contains("lblFilter: No filter - 107 matches", screens[2]);

@@ -53,10 +53,11 @@ public class NavigationTests
 	[Fact]
 	public void Swipe_turns_and_pinch_zooms_the_orbit_camera()
 	{
-		string output = AppRun.Run(Ready + "screen\nswipe 90 0\nwait 1\nscreen\nswipe 0 -30\npinch 60\nwait 1\nscreen");
-		Assert.Equal(new[] { 4f, 4f, 6f }, Regex.Matches(output, @"distance (\S+) \(2 to 20\)").Select(m => float.Parse(m.Groups[1].Value)));
-		// Turn and tilt: 90 and -30 pixels at 10 degrees per pixel-second over a 1/30 s frame.
-		Assert.Equal(new[] { 0f, 0f, 30f, 0f, 30f, -10f }, Angles(output).SelectMany(a => a.Split(' ')).Select(float.Parse));
+		string output = AppRun.Run(Ready + "screen\nswipe 90 0\nwait 1\nscreen\nswipe 0 -30\npinch 60\nwait 1\nscreen\nswipe 0 600\nscreen");
+		Assert.Equal(new[] { 4f, 4f, 6f, 6f }, Regex.Matches(output, @"distance (\S+) \(2 to 20\)").Select(m => float.Parse(m.Groups[1].Value)));
+		// Turn and tilt: 90 and -30 pixels at 10 degrees per pixel-second over a 1/30 s frame; a
+		// long swipe stops one 10-pixel step past the 60 degree tilt limit.
+		Assert.Equal(new[] { 0f, 0f, 30f, 0f, 30f, -10f, 30f, 63.3f }, Angles(output).SelectMany(a => a.Split(' ')).Select(float.Parse));
 	}
 
 	[Fact]
@@ -75,7 +76,7 @@ public class NavigationTests
 	public void Free_flight_moves_and_steers_the_camera_and_its_toolbar_opens_the_menus()
 	{
 		string output = AppRun.Run(Ready + "click mnuMain/btnHome\nscreen\nclick mnuFlightMode/btnFlight\nscreen\n"
-			+ "click mnuMain/btnHome\nslide mnuFlightMode/sldSpeed 1\nswipe 60 0\nwait 6\nclick mnuFlightMode/btnInfo\nscreen\n"
+			+ "click mnuMain/btnHome\nslide mnuFlightMode/sldSpeed 1\nswipe 60 0\nwait 6\ntap Sol\nclick mnuFlightMode/btnInfo\nscreen\n"
 			+ "click mnuFlightMode/btnFilter\nscreen\nclick mnuFilter/btnClose\nclick mnuFlightMode/btnFlight\nscreen");
 		string[] screens = output.Split("> screen").Skip(1).ToArray();
 		Assert.Contains("flight mode: on", screens[0]);
@@ -87,6 +88,7 @@ public class NavigationTests
 		Assert.Contains("windows: mnuInfo2", screens[2]);
 		Assert.Contains("mnuInfo2/lblSystemName: Sol", screens[2]);
 		Assert.DoesNotContain("Tags/Sol/lblCaption", screens[2]);
+		Assert.Contains("error: nothing to tap named Sol", output);
 		Assert.Contains("mnuFilter/lblFilter", screens[3]);
 		Assert.Contains("flight mode: off", screens[4]);
 		Assert.Contains("mnuMain/btnBack", screens[4]);

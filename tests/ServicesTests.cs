@@ -117,11 +117,14 @@ public class ServicesJobTests
 	}
 
 	[Fact]
-	public void More_apps_lists_the_other_apps_of_the_cached_catalogue_and_opens_the_tapped_one()
+	public void More_apps_downloads_the_catalogue_lists_the_other_apps_and_opens_the_tapped_one()
 	{
 		using HttpListener server = Serve(Rss(1), out string url);
-		string output = AppRun.RunIn(WithMoreApps(), "wait 5\nclick Deutsch\nclick mnuFeed/btnMoreApps\nscreen\nclick Beta",
-			"--feed", url);
+		using HttpListener appsServer = Serve(MoreAppsXml, out string appsUrl);
+		string data = AppRun.NewFolder();
+		string output = AppRun.RunIn(data, "wait 5\nclick Deutsch\nclick mnuFeed/btnMoreApps\nscreen\nclick Beta",
+			"--feed", url, "--moreapps", appsUrl);
+		Assert.Equal(MoreAppsXml, File.ReadAllText(Path.Combine(data, "moreapps.xml")));
 		// German where the catalogue has it, else English; never this app itself.
 		Assert.Contains("lblDescription: Alpha-App", output);
 		Assert.Contains("lblDescription: Beta app", output);
@@ -162,9 +165,10 @@ public class ServicesJobTests
 	{
 		string ads = AppRun.Run(Start + "click btnFilter\nscreen", "--version", "IAP", "--catalogue", bigCatalogue.Value);
 		Assert.Contains("windows: mnuFilter\n", ads);
-		string debug = AppRun.Run(Start + "click btnOptions\nscreen\nclick NativeAdsDebugInterstitial/btnClose\nscreen",
+		string debug = AppRun.Run(Start + "click btnOptions\nscreen\nclick btnFilter\nclick NativeAdsDebugInterstitial/btnClose\nscreen",
 			"--version", "Free", "--debug", "--catalogue", bigCatalogue.Value);
 		Assert.Contains("windows: \n", debug);
+		Assert.Contains("error: mnuMain/btnFilter is under the open dialog", debug);
 		Assert.Contains("NativeAdsDebugInterstitial/lblCaption: Debug interstitial", debug);
 		Assert.Contains("windows: mnuOptions\n", debug);
 	}
@@ -195,10 +199,12 @@ public class ServicesJobTests
 	public void Metadata_page_lists_a_folder_and_rejects_a_file_limit_that_is_no_number()
 	{
 		string output = AppRun.Run("set \"Remote File or Folder Name\" /cats\npress \"Get Meta Data\"\ngui\n"
-			+ "set \"File Limit\" ten\npress \"Get Meta Data\"\ngui", "--dropbox", Dropbox(), "--demo", "GetMetaData");
+			+ "set \"File Limit\" ten\npress \"Get Meta Data\"\ngui\nset Hash String x\nset Hash String\ngui", "--dropbox", Dropbox(), "--demo", "GetMetaData");
 		Assert.Contains("label \"Success: /cats (folder", output);
 		Assert.Contains("/cats/one.csv (rev ", output);
 		Assert.Contains("label \"Error: File Limit must be a number\"", output);
+		// A label with no text empties its field.
+		Assert.Contains("textfield \"Hash String\" = \n", output.Substring(output.LastIndexOf("> gui")));
 	}
 
 	[Fact]

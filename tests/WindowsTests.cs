@@ -71,6 +71,8 @@ public class WindowsJobTests
 		string[] screens = second.Split("> screen");
 		Assert.Contains("mnuMain/lblFPS:", screens[1]);
 		Assert.Contains("mnuSettings/btnDisconnectDropbox", screens[2]);
+		Assert.Contains("mnuSettings/sldMusic: 0.00\n", screens[2]);
+		Assert.Contains("mnuSettings/chkShowFPS: [x]\n  mnuSettings/chkShowLabels: [ ]\n", screens[2]);
 		Assert.DoesNotContain("btnDisconnectDropbox", screens[3]);
 	}
 

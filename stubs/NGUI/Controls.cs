@@ -65,18 +65,24 @@ public class UIInput : MonoBehaviour
 	/// <summary>The label shows the value, or its original placeholder text while the value is empty.</summary>
 	public string value
 	{
-		get { return mValue; }
+		get { Init(); return mValue; }
 		set
 		{
+			Init();
 			if (value == null) value = string.Empty;
 			if (mValue == value) return;
 			mValue = value;
-			if (label != null)
-			{
-				if (mDefaultText == null) mDefaultText = label.text;
-				label.text = mValue.Length > 0 ? mValue : mDefaultText;
-			}
+			if (label != null) label.text = mValue.Length > 0 ? mValue : mDefaultText;
 		}
+	}
+
+	/// <summary>
+	/// NGUI takes the placeholder from the label on the first get or set of the value, even one
+	/// that changes nothing, so text a script writes into the label later is not taken for it.
+	/// </summary>
+	void Init()
+	{
+		if (mDefaultText == null && label != null) mDefaultText = label.text;
 	}
 
 	/// <summary>What the keyboard's Done key does: runs onSubmit while the input is active.</summary>
