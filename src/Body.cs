@@ -22,7 +22,6 @@ public class Body : MonoBehaviour
 	/// The habitable-zone ring, a child disc of unit diameter; only star prefabs hold one.
 	/// </summary>
 	public Transform objZone;
-	public float zoneMin, zoneMax;
 	/// <summary>
 	/// Segment pairs of the orbit in world space, appended by SystemManager into the one shared line.
 	/// Null for a star.
@@ -38,8 +37,6 @@ public class Body : MonoBehaviour
 		this.star = star;
 		name = star.name;
 		transform.localPosition = new Vector3(simDist, 0f, 0f);
-		this.zoneMin = zoneMin;
-		this.zoneMax = zoneMax;
 		if (objZone != null) {
 			objZone.GetComponent<Renderer>().sharedMaterial = GalaxyManager.me.habZoneMat;
 			// The ring's scale undoes the body's own, so its outer edge lies at zoneMax; a star

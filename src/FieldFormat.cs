@@ -2,17 +2,15 @@ using System;
 using System.Globalization;
 
 /// <summary>
-/// One catalogue column: its header name, its unit, and how a cell of it is stored.
+/// One catalogue column: its header name, and how a cell of it is stored.
 /// </summary>
 public abstract class FieldFormat
 {
     public string name;
-    public ImportUnits units;
 
     protected FieldFormat(string name, ImportUnits units)
     {
         this.name = name;
-        this.units = units;
     }
 
     /// <summary>

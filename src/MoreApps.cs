@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Xml;
 using UnityEngine;
@@ -19,16 +18,9 @@ public class MoreApps {
 	public List<MoreApps_App> apps = new List<MoreApps_App>();
 	public DateTime updated = NativeAPI.defaultDate;
 
-	/// <summary>
-	/// isFile: xml is the path of the file to read rather than the text itself.
-	/// </summary>
 	public MoreApps(string xml, bool isFile) {
 		XmlDocument doc = new XmlDocument();
-		doc.LoadXml(isFile ? File.ReadAllText(xml) : xml);
-		DateTime date;
-		if (DateTime.TryParse(doc.DocumentElement.GetAttribute("updated"), CultureInfo.InvariantCulture, DateTimeStyles.None, out date)) {
-			updated = date;
-		}
+		doc.LoadXml(xml);
 
 		foreach (XmlElement node in doc.DocumentElement.GetElementsByTagName("app")) {
 			MoreApps_App app = new MoreApps_App();

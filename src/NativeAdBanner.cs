@@ -7,7 +7,6 @@ public abstract class NativeAdBanner {
 
 	public NativeAdProvider provider = NativeAdProvider.Undefined;
 	public bool isEnabled;
-	public bool isLoaded;
 	/// <summary>
 	/// Show attempts since the last banner loaded.
 	/// </summary>
@@ -23,19 +22,11 @@ public abstract class NativeAdBanner {
 		}
 	}
 
-	public void Hide() {
-		if (isEnabled) {
-			_Hide();
-		}
-	}
-
 	public void OnAdLoaded() {
-		isLoaded = true;
 		retries = 0;
 	}
 
 	public void OnAdFailedToLoad(string error) {
-		isLoaded = false;
 		NativeAPI.LogDebug("NativeAdBanner.OnAdFailedToLoad: " + provider + " " + error);
 		NativeAPI.LogAdFailedToLoad(provider + " banner", error);
 	}

@@ -227,14 +227,9 @@ public class UIManager : MonoBehaviour
         mnuMoreApps.me.Open();
     }
 
-    /// <summary>
-    /// With askFirst the share sheet opens only after the user agrees.
-    /// </summary>
     public static void ShareApp(string source, bool askFirst)
     {
-        OnMsgButtonClicked share = delegate() { NativeAPI.ShareApp(BundleInfo.productName, Translate("lblShareMsg"), source, Settings.language); };
-        if (askFirst) mnuMsg.Confirm(Translate("lblShareConfirm"), Translate("lblYes"), share, Translate("lblNo"));
-        else share();
+        NativeAPI.ShareApp(BundleInfo.productName, Translate("lblShareMsg"), source, Settings.language);
     }
 
     public static void GotoFAQ(string source)

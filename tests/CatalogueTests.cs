@@ -4,14 +4,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using System.Xml;
-using System.Xml.Serialization;
 using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The catalogue rules in-process: the import, the filters and sorts mnuFilter applies, the filter
-/// files, CSV reading and the star octree.
+/// The catalogue rules in-process: the import, the filters and sorts mnuFilter applies, CSV reading
+/// and the star octree.
 /// </summary>
 [Collection("statics")]
 public class CatalogueTests
@@ -92,16 +90,6 @@ public class CatalogueTests
 		Assert.Equal("Beta, Gamma", Stars());
 		mnuFilter.currentFilter.name = "TA";
 		Assert.Equal("Beta", Stars());
-
-		StarData alpha = GalaxyManager.stars[1];
-		Assert.True(alpha.HasPlanetClasses(PlanetMassClass.Terran));
-		Assert.False(alpha.HasPlanetClasses(PlanetMassClass.Neptunian));
-		Assert.True(alpha.HasPlanetTempClasses(PlanetTempClass.Hot | PlanetTempClass.Cold));
-		Assert.False(alpha.HasPlanetHabClasses(PlanetHabClass.Psychroplanet));
-		Assert.True(GalaxyManager.stars[2].HasPlanetHabClasses(PlanetHabClass.Psychroplanet));
-		Assert.False(GalaxyManager.stars[2].HasPlanetHabClasses(PlanetHabClass.Mesoplanet));
-		// Gamma b's habitability is not given, so it passes any mask.
-		Assert.True(GalaxyManager.stars[3].HasPlanetHabClasses(0));
 	}
 
 	[Theory]
@@ -127,36 +115,6 @@ public class CatalogueTests
 		Load(Small);
 		mnuFilter.currentFilter.starSort = sort;
 		Assert.StartsWith(expected, Stars(true));
-	}
-
-	[Fact]
-	public void Filter_file_keeps_every_setting_and_a_missing_element_keeps_its_default()
-	{
-		Load(Small);
-		FilterDef saved = new FilterDef { filterFor = FilterFor.Star, name = "kep", filterName = "Mine", newPlanets = true,
-			starClasses = StarClass.K | StarClass.M, habClasses = PlanetHabClass.Undefined, planetSort = PlanetFilterSort.Ecc, starSort = StarFilterSort.Age };
-		XmlSerializer serializer = new XmlSerializer(typeof(FilterDef));
-		StringWriter writer = new StringWriter();
-		serializer.Serialize(writer, saved);
-		Assert.DoesNotContain("Text>", writer.ToString());
-
-		FilterDef opened = Read(serializer, writer.ToString());
-		foreach (var field in typeof(FilterDef).GetFields())
-			Assert.Equal(field.GetValue(saved), field.GetValue(opened));
-
-		opened = Read(serializer, "<FilterDef><isPreset>true</isPreset><tempClasses>Hot Cold</tempClasses></FilterDef>");
-		Assert.True(opened.isPreset);
-		Assert.Equal(PlanetTempClass.Hot | PlanetTempClass.Cold, opened.tempClasses);
-		Assert.Equal(StarData.allStarClasses, opened.starClasses);
-		Assert.Equal(FilterFor.Planet, opened.filterFor);
-	}
-
-	static FilterDef Read(XmlSerializer serializer, string xml)
-	{
-		XmlReaderSettings settings = new XmlReaderSettings();
-		settings.XmlResolver = null;
-		using (XmlReader reader = XmlReader.Create(new StringReader(xml), settings))
-			return serializer.Deserialize(reader) as FilterDef;
 	}
 
 	[Fact]

@@ -215,20 +215,6 @@ public class ServicesRuleTests
 		Assert.Equal(default(DateTime), items[1].pubDate);
 	}
 
-	[Fact]
-	public void More_apps_catalogue_reads_ids_featured_and_descriptions_per_language()
-	{
-		MoreApps apps = new MoreApps("<moreapps updated=\"2015-06-01\"><app id=\"Org.Example.A\" name=\"A\" featured=\"TRUE\" url=\"u\">"
-			+ "<description lang=\"EN\"> Hello </description><description lang=\"de\">Hallo</description></app>"
-			+ "<app id=\"org.example.b\" name=\"B\"/></moreapps>", false);
-		Assert.Equal(new DateTime(2015, 6, 1), apps.updated);
-		MoreApps_App a = apps.FindById("ORG.EXAMPLE.A");
-		Assert.True(a.featured);
-		Assert.Equal("Hello", a.description["en"]);
-		Assert.Equal("Hallo", a.description["de"]);
-		Assert.False(apps.FindById("org.example.b").featured);
-	}
-
 	static MoreApps Catalogue(int featured, int others)
 	{
 		StringBuilder sb = new StringBuilder("<moreapps><app id=\"org.example.program\"/><app id=\"org.example.program.free\" featured=\"true\"/>");

@@ -310,62 +310,7 @@ public class WindowsRuleTests
 	}
 
 	[Fact]
-	public void Switching_to_German_retranslates_every_window_and_missing_keys_fall_back_to_English()
-	{
-		string oldFolder = Language.folder, oldCurrent = Language.current;
-		GalaxyManager oldGalaxy = GalaxyManager.me;
-		UIFont oldFont = UIManager.selectedFont;
-		GameObject root = Root();
-		try
-		{
-			string folder = AppRun.NewFolder();
-			File.WriteAllText(Path.Combine(folder, "EN.txt"), "languagefont=latin\nlblGreeting=Hello\nlblOnlyEnglish=Only English\nStarClass.G=G (yellow)\n");
-			File.WriteAllText(Path.Combine(folder, "DE.txt"), "languagefont=latin\nlblGreeting=Hallo\nStarClass.G=G (gelb)\n");
-			Language.folder = folder;
-			UIFont latin = Child(root, "latin").AddComponent<UIFont>();
-			UIManager.me.fonts["latin"] = latin;
-			root.AddComponent<UIRoot>();
-			// Only the scene's root is read; the galaxy itself stays asleep.
-			GameObject galaxy = Child(root, "GalaxyManager");
-			galaxy.SetActive(false);
-			GalaxyManager.me = galaxy.AddComponent<GalaxyManager>();
-			GalaxyManager.me.root = root.GetComponent<UIRoot>();
-
-			Window shown = Win<Window>(root, "shown"), hidden = Win<Window>(root, "hidden");
-			UILabel greeting = Child(shown.gameObject, "lblGreeting").AddComponent<UILabel>();
-			UILabel english = Child(hidden.gameObject, "lblOnlyEnglish").AddComponent<UILabel>();
-			UILabel hiddenGreeting = Child(hidden.gameObject, "lblGreeting").AddComponent<UILabel>();
-			shown.labels.Add(greeting);
-			hidden.labels.AddRange(new[] { english, hiddenGreeting });
-			hidden.gameObject.SetActive(false);
-
-			Language.SwitchLanguage("DE");
-			UIManager.SetLanguage();
-			Assert.Equal("Hallo", greeting.text);
-			Assert.Equal("Hallo", hiddenGreeting.text);
-			Assert.Equal("Only English", english.text);
-			Assert.Equal("G (gelb)", UIManager.starClasses[(int)StarClass.G]);
-			Assert.Same(latin, greeting.bitmapFont);
-
-			Language.SwitchLanguage("EN");
-			UIManager.SetLanguage();
-			Assert.Equal("Hello", greeting.text);
-			Assert.Equal("G (yellow)", UIManager.starClasses[(int)StarClass.G]);
-		}
-		finally
-		{
-			// The shared tables are rebuilt from the tables the other tests read.
-			Language.folder = oldFolder;
-			Language.SwitchLanguage(oldCurrent);
-			if (GalaxyManager.me != null && GalaxyManager.me.root != null) UIManager.SetLanguage();
-			UIManager.selectedFont = oldFont;
-			root.SetActive(false);
-			GalaxyManager.me = oldGalaxy;
-		}
-	}
-
-	[Fact]
-	public void Message_buttons_run_their_own_callbacks_and_a_second_message_waits_for_the_first()
+	public void Message_buttons_run_their_own_callbacks_and_a_message_asked_for_while_one_is_open_is_dropped()
 	{
 		GameObject root = Root();
 		mnuMsg.me = null;

@@ -15,8 +15,6 @@ namespace Boxit {
 	public enum ROOT { dropbox, sandbox }
 
 	public class oAuthToken {
-		public string token;
-		public string secret;
 	}
 
 	public class MetaData {
@@ -60,7 +58,7 @@ namespace Boxit {
 			PlayerPrefs.SetInt("Boxit.linked", 1);
 			PlayerPrefs.Save();
 			return Answer(delegate(long id) {
-				success(id, new oAuthToken { token = "local", secret = "local" });
+				success(id, new oAuthToken());
 			});
 		}
 

@@ -4,7 +4,6 @@ using UnityEngine;
 
 public class Gesture
 {
-	public Vector2 position;
 	public Vector2 deltaPosition;
 	public float deltaPinch;
 	public GameObject pickObject;

@@ -39,7 +39,6 @@ public static class Language
 	}
 
 	public static void SwitchLanguage(string code) { current = code; }
-	public static void SwitchLanguage(LanguageCode code) { current = code.ToString(); }
 
 	public static bool Has(string key) { return Table(current).ContainsKey(key); }
 

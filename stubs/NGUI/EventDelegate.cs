@@ -49,11 +49,6 @@ public class EventDelegate
 		return Add(list, callback);
 	}
 
-	public static bool Remove(List<EventDelegate> list, Callback callback)
-	{
-		return list.RemoveAll(d => d != null && d.callback == callback) > 0;
-	}
-
 	/// <summary>
 	/// Runs every entry; one-shot entries are dropped after they ran. A callback may change the
 	/// list while it runs (e.g. a window reopened from its own close callback clears it).

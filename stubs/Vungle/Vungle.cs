@@ -4,10 +4,6 @@ using System;
 using System.Collections.Generic;
 
 public class AdFinishedEventArgs : EventArgs {
-	public bool WasCallToActionClicked;
-	public bool IsCompletedView;
-	public double TimeWatched;
-	public double TotalDuration;
 }
 
 public static class VungleManager {
