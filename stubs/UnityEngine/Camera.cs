@@ -7,21 +7,8 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public float fieldOfView = 60f, nearClipPlane = 0.3f, farClipPlane = 1000f, depth;
+		public float fieldOfView = 60f, nearClipPlane = 0.3f;
 
-		public static Camera main
-		{
-			get
-			{
-				Camera first = null;
-				foreach (GameObject go in Engine.objects.ToArray())
-					if (go.activeInHierarchy) foreach (Component c in go.components) if (c is Camera cam && cam.enabled) { if (go.tag == "MainCamera") return cam; if (first == null) first = cam; }
-				return first;
-			}
-		}
-
-		public int pixelWidth => Screen.width;
-		public int pixelHeight => Screen.height;
 		public float aspect => Screen.height > 0 ? (float)Screen.width / Screen.height : 1f;
 		// half extents of the view at distance z
 		Vector2 Half(float z) { float h = (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * z; return new Vector2(h * aspect, h); }
@@ -39,10 +26,8 @@ namespace UnityEngine
 			Vector3 l = new Vector3((v.x * 2 - 1) * h.x, (v.y * 2 - 1) * h.y, v.z);
 			return transform.position + transform.rotation * l;
 		}
-		public Vector3 WorldToScreenPoint(Vector3 p) => ViewportToScreenPoint(WorldToViewportPoint(p));
 		public Vector3 ScreenToWorldPoint(Vector3 s) => ViewportToWorldPoint(ScreenToViewportPoint(s));
 		public Vector3 ScreenToViewportPoint(Vector3 s) => new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
-		public Vector3 ViewportToScreenPoint(Vector3 v) => new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
 		public Ray ViewportPointToRay(Vector3 v)
 		{
 			Vector3 a = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane)), b = ViewportToWorldPoint(new Vector3(v.x, v.y, nearClipPlane + 1));
@@ -54,19 +39,15 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 	}
 	public class BoxCollider : Collider
 	{
-		public Vector3 size = Vector3.one, center;
-		public override Bounds bounds => new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale));
+		public Vector3 size = Vector3.one;
 	}
 
 	public class Renderer : Component
 	{
 		Material shared, instance;
-		public bool enabled = true;
-		public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 		public Material sharedMaterial { get => instance ?? shared; set { shared = value; instance = null; } }
 		// As in the engine, reading `material` gives this renderer its own copy of the shared material.
 		public Material material
@@ -97,22 +78,18 @@ namespace UnityEngine
 
 	public class Texture : Object
 	{
-		public virtual int width { get; set; }
-		public virtual int height { get; set; }
 	}
 
 	public class Texture2D : Texture
 	{
-		public TextureFormat format = TextureFormat.RGBA32;
 		internal byte[] data;
 		public byte[] EncodeToPNG() => data;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { this.format = format; }
-		// Takes the size from a PNG header; the pixels stay encoded (nothing is drawn).
+		public Texture2D(int width, int height) { }
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
+		// The pixels stay encoded (nothing is drawn).
 		public bool LoadImage(byte[] b)
 		{
 			if (b == null || b.Length < 24 || b[0] != 0x89 || b[1] != 'P') return false;
-			width = (b[16] << 24) | (b[17] << 16) | (b[18] << 8) | b[19]; height = (b[20] << 24) | (b[21] << 16) | (b[22] << 8) | b[23];
 			data = b; return true;
 		}
 	}
@@ -120,13 +97,8 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		readonly byte[] _bytes;
-		readonly string _text;
-		public TextAsset() : this("") { }
-		public TextAsset(string text) { _text = text ?? ""; }
-		public TextAsset(string text, string name) : this(text) { this.name = name; }
 		public TextAsset(byte[] bytes, string name) { _bytes = bytes; this.name = name; }
-		public string text => _text ?? DecodeText(_bytes);
-		public byte[] bytes => _bytes ?? Encoding.UTF8.GetBytes(_text);
+		public string text => DecodeText(_bytes);
 		static string DecodeText(byte[] b)
 		{
 			using (var r = new System.IO.StreamReader(new System.IO.MemoryStream(b), Encoding.UTF8, true)) return r.ReadToEnd();

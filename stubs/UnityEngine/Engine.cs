@@ -30,7 +30,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in all) if (b.live && !b.started) { b.started = true; Call(b, "Start", null); }
 			foreach (MonoBehaviour b in all) if (b.live && b.started) Call(b, "FixedUpdate", null);
 			foreach (MonoBehaviour b in all) if (b.live && b.started) Call(b, "Update", null);
-			foreach (MonoBehaviour b in all) if (b.live && b.started) Call(b, "LateUpdate", null);
 			foreach (Coroutine c in coroutines.ToArray()) if (!c.done && Ready(c)) Step(c);
 			coroutines.RemoveAll(c => c.done);
 			foreach (Invocation i in invokes.ToArray())
@@ -175,7 +174,6 @@ namespace UnityEngine
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject src = original as GameObject ?? (original as Component)?.gameObject;
-			if (src == null) { Object o = (Object)CloneMethod.Invoke(original, null); o.name = original.name + "(Clone)"; return o; }
 			Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			GameObject copy = CopyTree(src, map);
 			copy.name = src.name + "(Clone)";

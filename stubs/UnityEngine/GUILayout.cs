@@ -37,25 +37,15 @@ namespace UnityEngine
 
 		public static void Label(string text, params GUILayoutOption[] options) { Add("label", text, text); lastLabel = text; }
 		public static string TextField(string text, params GUILayoutOption[] options) { text = Take(lastLabel, text ?? ""); Add("textfield", lastLabel, text); return text; }
-		public static string TextArea(string text, params GUILayoutOption[] options) => TextField(text, options);
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options)
 		{
 			value = Take(text, value ? "true" : "false") == "true";
 			Add("toggle", text, value ? "true" : "false"); return value;
 		}
 		public static bool Button(string text, params GUILayoutOption[] options) { Add("button", text, text); return pressesNow.Remove(text); }
-		public static int Toolbar(int selected, string[] texts, params GUILayoutOption[] options)
-		{
-			for (int i = 0; i < texts.Length; i++) if (Button(texts[i])) selected = i;
-			return selected;
-		}
 
-		public static void BeginVertical(params GUILayoutOption[] options) { }
 		public static void BeginVertical(string style, params GUILayoutOption[] options) { }
 		public static void EndVertical() { }
-		public static void BeginHorizontal(params GUILayoutOption[] options) { }
-		public static void BeginHorizontal(string style, params GUILayoutOption[] options) { }
-		public static void EndHorizontal() { }
 
 		static readonly GUILayoutOption option = new GUILayoutOption();
 		public static GUILayoutOption Width(float w) => option;

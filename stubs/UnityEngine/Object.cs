@@ -16,7 +16,6 @@ namespace UnityEngine
 		internal bool destroyed;
 
 		public virtual string name { get => _name; set => _name = value; }
-		public int GetInstanceID() => id;
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 		public override bool Equals(object o) => ReferenceEquals(this, o) || (o == null && destroyed);
 		public override int GetHashCode() => id;
@@ -28,21 +27,12 @@ namespace UnityEngine
 			return an || bn ? an && bn : ReferenceEquals(a, b);
 		}
 		public static bool operator !=(Object a, Object b) => !(a == b);
-		public static implicit operator bool(Object o) => o != null;
 
 		// Destroyed at the end of the frame, as in the engine.
 		public static void Destroy(Object obj) { if (obj != null) Engine.pendingDestroy.Add(obj); }
 		public static void DontDestroyOnLoad(Object obj) { }
 
-		public static Object Instantiate(Object original) => Engine.Clone(original);
 		public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original);
-
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			List<T> r = new List<T>();
-			foreach (GameObject go in Engine.objects.ToArray()) if (go.activeInHierarchy) r.AddRange(go.GetComponents<T>());
-			return r.ToArray();
-		}
 	}
 
 	public sealed class GameObject : Object
@@ -52,7 +42,6 @@ namespace UnityEngine
 		public int layer;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;
@@ -85,7 +74,6 @@ namespace UnityEngine
 		}
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
-		public Component GetComponent(Type t) { foreach (Component c in components) if (t.IsInstanceOfType(c)) return c; return null; }
 		public T GetComponent<T>() { foreach (Component c in components) if (c is T t) return t; return default(T); }
 		public T[] GetComponents<T>() { List<T> r = new List<T>(); foreach (Component c in components) if (c is T t) r.Add(t); return r.ToArray(); }
 		public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
@@ -100,13 +88,9 @@ namespace UnityEngine
 			foreach (Transform ch in transform.children.ToArray()) if (ch.gameObject.Collect(t, inactive, first, r)) return true;
 			return false;
 		}
-		public void SendMessage(string m) => SendMessage(m, null, SendMessageOptions.RequireReceiver);
-		public void SendMessage(string m, object arg) => SendMessage(m, arg, SendMessageOptions.RequireReceiver);
 		public void SendMessage(string m, SendMessageOptions o) => SendMessage(m, null, o);
 		public void SendMessage(string m, object arg, SendMessageOptions o) { if (!Engine.Send(this, m, arg) && o == SendMessageOptions.RequireReceiver) NoReceiver(m); }
-		public void SendMessageUpwards(string m) => SendMessageUpwards(m, null, SendMessageOptions.RequireReceiver);
 		public void SendMessageUpwards(string m, object arg) => SendMessageUpwards(m, arg, SendMessageOptions.RequireReceiver);
-		public void SendMessageUpwards(string m, SendMessageOptions o) => SendMessageUpwards(m, null, o);
 		public void SendMessageUpwards(string m, object arg, SendMessageOptions o)
 		{
 			bool any = false;
@@ -114,10 +98,6 @@ namespace UnityEngine
 			if (!any && o == SendMessageOptions.RequireReceiver) NoReceiver(m);
 		}
 		void NoReceiver(string m) => Console.Error.WriteLine("SendMessage " + m + " has no receiver! (" + name + ")");
-
-		// Engine-era shortcuts (Unity 4)
-		public Renderer renderer => GetComponent<Renderer>();
-		public Collider collider => GetComponent<Collider>();
 	}
 
 	public class Component : Object
@@ -128,25 +108,13 @@ namespace UnityEngine
 		public GameObject gameObject => go;
 		public Transform transform => go?.transform;
 		public override string name { get => go != null ? go.name : base.name; set { if (go != null) go.name = value; else base.name = value; } }
-		public string tag { get => go.tag; set => go.tag = value; }
 		public Renderer renderer => go.GetComponent<Renderer>();
-		public Collider collider => go.GetComponent<Collider>();
 
-		public Component GetComponent(Type t) => go.GetComponent(t);
 		public T GetComponent<T>() => go.GetComponent<T>();
-		public T[] GetComponents<T>() => go.GetComponents<T>();
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
-		public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
-		public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
 
-		public void SendMessage(string m) => go.SendMessage(m);
-		public void SendMessage(string m, object arg) => go.SendMessage(m, arg);
-		public void SendMessage(string m, SendMessageOptions o) => go.SendMessage(m, o);
-		public void SendMessage(string m, object arg, SendMessageOptions o) => go.SendMessage(m, arg, o);
-		public void SendMessageUpwards(string m) => go.SendMessageUpwards(m);
 		public void SendMessageUpwards(string m, object arg) => go.SendMessageUpwards(m, arg);
-		public void SendMessageUpwards(string m, SendMessageOptions o) => go.SendMessageUpwards(m, o);
 		public void SendMessageUpwards(string m, object arg, SendMessageOptions o) => go.SendMessageUpwards(m, arg, o);
 		// Called when the object becomes active in the hierarchy: Awake once, then OnEnable.
 		internal virtual void Activate() { awoken = true; }
@@ -184,12 +152,9 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
 		public void StopAllCoroutines() { foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.done = true; }
 
-		public void Invoke(string methodName, float time) => Engine.invokes.Add(new Engine.Invocation { mb = this, name = methodName, at = Time.time + time, rate = -1 });
 		public void InvokeRepeating(string methodName, float time, float repeatRate) => Engine.invokes.Add(new Engine.Invocation { mb = this, name = methodName, at = Time.time + time, rate = repeatRate });
 		public void CancelInvoke() => Engine.invokes.RemoveAll(i => i.mb == this);
 		public void CancelInvoke(string methodName) => Engine.invokes.RemoveAll(i => i.mb == this && i.name == methodName);
-		public bool IsInvoking() => Engine.invokes.Exists(i => i.mb == this);
-		public bool IsInvoking(string methodName) => Engine.invokes.Exists(i => i.mb == this && i.name == methodName);
 
 		internal override void Deactivate()
 		{

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine's WWW: an HTTP GET run on another thread over HttpClient (file:// reads the file).
+// Stands in for the Unity engine's WWW: an HTTP GET run on another thread over HttpClient.
 // Only loopback hosts are contacted; any other host ends in an error, as a machine without a network would report.
 // A coroutine yielding an unfinished WWW blocks its frame until it ends (Engine), so game time never outruns a download.
 using System;
@@ -15,19 +15,15 @@ namespace UnityEngine
 		readonly Task task;
 		byte[] data;
 		string err;
-		long received, total;
+		long received;
 
-		public string url { get; private set; }
 		public bool isDone => done;
 		public string error => done ? err : null;
-		public byte[] bytes => done ? data ?? new byte[0] : new byte[0];
 		public string text => done && data != null ? new StreamReader(new MemoryStream(data), System.Text.Encoding.UTF8, true).ReadToEnd() : "";
 		public int bytesDownloaded => (int)received;
-		public float progress => done ? 1f : total > 0 ? (float)received / total : 0f;
 
 		public WWW(string url)
 		{
-			this.url = url;
 			task = Task.Run(() => Fetch(url));
 		}
 
@@ -36,11 +32,9 @@ namespace UnityEngine
 			try
 			{
 				Uri uri = new Uri(u);
-				if (uri.IsFile) { data = File.ReadAllBytes(uri.LocalPath); received = data.Length; return; }
 				if (!uri.IsLoopback) { err = "Couldn't resolve host '" + uri.Host + "'"; return; }
 				using (HttpResponseMessage r = await client.GetAsync(uri, HttpCompletionOption.ResponseHeadersRead))
 				{
-					total = r.Content.Headers.ContentLength ?? 0;
 					using (Stream s = await r.Content.ReadAsStreamAsync())
 					using (MemoryStream m = new MemoryStream())
 					{
