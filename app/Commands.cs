@@ -57,10 +57,10 @@ static class Commands
 			{
 				// A finger's swipe reaches EasyTouch as many small moves, and OrbitCam checks its
 				// tilt limit before each one, so the delta goes out in steps of at most 10 pixels.
-				Vector2 delta = new Vector2(Num(w[1]), Num(w[2]));
-				int steps = Math.Max(1, (int)Math.Ceiling(Math.Max(Math.Abs(delta.x), Math.Abs(delta.y)) / 10f));
+				float dx = Num(w[1]), dy = Num(w[2]);
+				int steps = Math.Max(1, (int)Math.Ceiling(Math.Max(Math.Abs(dx), Math.Abs(dy)) / 10f));
 				Gesture g = new Gesture();
-				g.deltaPosition = delta / steps;
+				g.deltaPosition = new Vector2(dx / steps, dy / steps);
 				UICamera.hoveredObject = null;
 				EasyTouch.Raise("On_SwipeStart", g);
 				for (int i = 0; i < steps; i++) EasyTouch.Raise("On_Swipe", g);
