@@ -427,7 +427,9 @@ public class GalaxyManager : MonoBehaviour
 				NavigationDone ();
 			}
 		} else {
+			// A step that can't run here is dropped, or the queue would stall.
 			NativeAPI.LogDebug ("FlyToBody: Invalid state " + state);
+			NavigationDone ();
 		}
 	}
 

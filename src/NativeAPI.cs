@@ -33,6 +33,8 @@ public class NativeAPI : MonoBehaviour {
 
 	private static string pathMoreAppsXML;
 	private static string urlMoreAppsXML = "http://data.ralvevel.example/moreapps/";
+	// The base above with the target's file name; the base itself stays as it is.
+	private static string urlMoreAppsTargetXML;
 	private static string urlMoreApps = "http://apps.ralvevel.example/apps/?view=";
 	public static string urlSpaceFeedXML = "http://apps.ralvevel.example/category/space-exploration/feed/";
 	public static string urlSpaceTwitter = "https://twitter.com/ralvevelapps/";
@@ -381,13 +383,12 @@ public class NativeAPI : MonoBehaviour {
 
 		if (me.target == NativeAPITarget.GetJar) {
 			// GetJar reuses the Android catalogue file.
-			urlMoreAppsXML = urlMoreAppsXML + NativeAPITarget.Android.ToString().ToLower() + ".xml";
+			urlMoreAppsTargetXML = urlMoreAppsXML + NativeAPITarget.Android.ToString().ToLower() + ".xml";
 		}
 		else {
-			// Appends to the static base URL, so calling this twice builds a doubled URL.
-			urlMoreAppsXML = urlMoreAppsXML + me.target.ToString().ToLower() + ".xml";
+			urlMoreAppsTargetXML = urlMoreAppsXML + me.target.ToString().ToLower() + ".xml";
 		}
-		LogDebug("UpdateMoreApps: " + urlMoreAppsXML);
+		LogDebug("UpdateMoreApps: " + urlMoreAppsTargetXML);
 		moreApps = null;
 		moreAppsUpdated = defaultDate;
 
@@ -415,8 +416,8 @@ public class NativeAPI : MonoBehaviour {
 	}
 
 	public static IEnumerator DownloadMoreApps() {
-		LogDebug ("NativeAPI.DownloadMoreApps: Downloading " + pathMoreAppsXML + " from " + urlMoreAppsXML);
-		using (WWW www = new WWW (urlMoreAppsXML)) {
+		LogDebug ("NativeAPI.DownloadMoreApps: Downloading " + pathMoreAppsXML + " from " + urlMoreAppsTargetXML);
+		using (WWW www = new WWW (urlMoreAppsTargetXML)) {
 			yield return www;
 
 			if (www.isDone && string.IsNullOrEmpty (www.error)) {
@@ -485,6 +486,7 @@ public class NativeAPI : MonoBehaviour {
 				Texture2D texture = new Texture2D(4, 4, TextureFormat.ARGB32, false);
 				www.LoadImageIntoTexture(texture);
 				File.WriteAllBytes(path, texture.EncodeToPNG());
+				Destroy(texture);
 			}
 		}
 	}

@@ -20,7 +20,7 @@ public class NativeAdMillennialBanner : NativeAdBanner {
 		}
 		catch (Exception e) {
 			Debug.LogError("NativeAdMillennialBanner.Create: " + e);
-			isEnabled = false;
+			this.isEnabled = false;
 		}
 	}
 

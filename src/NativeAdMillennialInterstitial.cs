@@ -18,7 +18,7 @@ public class NativeAdMillennialInterstitial : NativeAdInterstitial {
 		}
 		catch (Exception e) {
 			Debug.LogError("MillennialWrapper.Create: " + e);
-			isEnabled = false;
+			this.isEnabled = false;
 		}
 	}
 

@@ -65,7 +65,7 @@ public class PRIDETIXData : ImportData
         new PlanetFieldFormat("P. HZC", PlanetField.HabZoneComp, ImportUnits.None),
         new PlanetFieldFormat("P. HZA", PlanetField.HabZoneAtmos, ImportUnits.None),
         new PlanetFieldFormat("P. HZI", PlanetField.HabZoneI, ImportUnits.None),
-        new PlanetFieldFormat("P. SPH", PlanetField.SurfacePressure, ImportUnits.None),
+        new PlanetFieldFormat("P. SPH", PlanetField.HabPrimary, ImportUnits.None),
         new PlanetFieldFormat("P. Int ESI", PlanetField.ESIInternal, ImportUnits.None),
         new PlanetFieldFormat("P. Surf ESI", PlanetField.ESISurface, ImportUnits.None),
         new PlanetFieldFormat("P. ESI", PlanetField.ESI, ImportUnits.None),
@@ -143,8 +143,13 @@ public class PRIDETIXData : ImportData
             yield break;
         }
         NativeAPI.LogDebug("PRIDETIXData.Import: read " + data.Count + " rows");
-        // Stays false when every header cell was null.
+        // False when every header cell was null: there is nothing to read the rows with.
         PRIDETIXData.isValid = PRIDETIXData.fields.Count > 0;
+        if (isValid == false)
+        {
+            onFailed("failed");
+            yield break;
+        }
         // Other tiers read 1000 fewer rows, so 3500 rows gives 2500. A table under 1000 rows gives
         // a negative count, and the loop then imports nothing.
         int rowCount = data.Count - 1000;

@@ -38,6 +38,7 @@ public enum PlanetField
     HabZoneComp,
     HabZoneAtmos,
     HabZoneI,
+    HabPrimary,
     ESIInternal,
     ESISurface,
     ESI,

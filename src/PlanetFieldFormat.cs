@@ -55,6 +55,7 @@ public class PlanetFieldFormat : FieldFormat
             case PlanetField.HabZoneComp: planet.habZoneComp = f; break;
             case PlanetField.HabZoneAtmos: planet.habZoneAtmos = f; break;
             case PlanetField.HabZoneI: planet.habZoneI = f; break;
+            case PlanetField.HabPrimary: planet.habPrimary = f; break;
             case PlanetField.ESIInternal: planet.esiInternal = f; break;
             case PlanetField.ESISurface: planet.esiSurf = f; break;
             case PlanetField.ESI: planet.esi = f; break;

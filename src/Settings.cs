@@ -103,6 +103,7 @@ public class Settings : MonoBehaviour
         me.showOrbits = true;
         me.showHabZone = true;        
         me.keepAwake = true;        
+        me.simSpeed = SimSpeed.Realtime;
         me.isLanguageSet = false;
     }
 

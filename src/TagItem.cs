@@ -112,7 +112,7 @@ public class TagItem : MonoBehaviour {
 				}
 
 				RaycastHit hit;
-				var ray = cam.ScreenPointToRay( p3d );
+				var ray = cam.ViewportPointToRay( p3d );
 
 				// Anything on the 3D layer along the ray hides the tag.
 				if ( Physics.Raycast( ray, out hit, 100000, mask ) )
@@ -152,7 +152,7 @@ public class TagItem : MonoBehaviour {
 				}
 
 				RaycastHit hit;
-				var ray = cam.ScreenPointToRay( p3d );
+				var ray = cam.ViewportPointToRay( p3d );
 
 				if ( Physics.Raycast( ray, out hit, 100000, mask ) )
 				{

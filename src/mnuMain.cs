@@ -158,8 +158,8 @@ public class mnuMain : MonoBehaviour
             timeleft -= Time.deltaTime;
             // Each frame adds its instant rate scaled by timeScale. For example, 25 frames of 0.02
             // s at time scale 1 fill a 0.5 s interval with 1250, averaging 50 FPS. A time scale of
-            // 0 adds nothing.
-            accum += Time.timeScale / Time.deltaTime;
+            // 0 makes deltaTime 0 too, so such a frame adds nothing rather than 0 / 0.
+            if (Time.deltaTime > 0) accum += Time.timeScale / Time.deltaTime;
             ++frames;
 
             // Interval ended - update GUI text and start new interval

@@ -40,8 +40,8 @@ public class mnuMeasure : Window
         }
 
         // There are 16 sprites per side. With stars shown, slot 0 holds the star, leaving 15 for
-        // planets; without stars, all 16 are free. A star with more usable planets runs past the
-        // pool.
+        // planets; without stars, all 16 are free. A star with more usable planets adds sprites to
+        // the pool as RefreshMeasurement needs them.
         for (int c = 0; c < 16; ++c)
         {
             itemsA.Add(NGUITools.AddChild(tblStarA.gameObject, pfbMeasureItem).GetComponent<UISprite>());
@@ -140,6 +140,7 @@ public class mnuMeasure : Window
         int index = showStars ? 1 : 0;
         foreach (PlanetData planet in planetsA)
         {
+            if (index == me.itemsA.Count) me.itemsA.Add(NGUITools.AddChild(tblStarA.gameObject, pfbMeasureItem).GetComponent<UISprite>());
             UISprite icon = me.itemsA[index];
             icon.gameObject.SetActive(true);
             icon.spriteName = planet.iconName;
@@ -163,6 +164,7 @@ public class mnuMeasure : Window
         index = showStars ? 1 : 0;
         foreach (PlanetData planet in planetsB)
         {
+            if (index == me.itemsB.Count) me.itemsB.Add(NGUITools.AddChild(tblStarB.gameObject, pfbMeasureItem).GetComponent<UISprite>());
             UISprite icon = me.itemsB[index];
             icon.gameObject.SetActive(true);
             icon.spriteName = planet.iconName;

@@ -71,15 +71,15 @@ public class mnuOptions : Window
                 star = GalaxyManager.currentSystem.stars[0];
             }
             string search = string.Empty;
-            // star stays null if there is no target and no current system; this line then needs a
-            // star to have been found.
-            if (star.name == "Sol")
+            // star stays null if there is no target and no current system; search then stays empty
+            // and nothing opens.
+            if (star != null && star.name == "Sol")
             {
                 // Special cases
                 search = "solar+system+sol";
                 if (planet != null) search = "planet+" + planet.name;
             }
-            else
+            else if (star != null)
             {
                 // Names are quoted so the search matches the exact name; for a planet the quoted
                 // name is followed by "+planet".

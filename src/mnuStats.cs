@@ -181,22 +181,16 @@ public class mnuStats : Window {
 
 		// Stars
 		int stars400LY = GalaxyManager.stars.FindAll(s => { return(s.dist < 400f * SpaceMath.LYToParsecs); }).Count;
-		// Star extremes are seeded from index 1, not 0, and the loop below scans from index 1
-		// onward, so the first star in the list is never considered for largest mass, smallest
-		// mass or most planets. This needs at least two stars in GalaxyManager.stars, or the
-		// indexer throws.
-		StarData starMass = GalaxyManager.stars[1];
+		// Star extremes are seeded from the first star and the loop below scans every star. The
+		// home star is always first, so the list is never empty.
+		StarData starMass = GalaxyManager.stars[0];
 		StarData starMassMin = starMass;
 		StarData starPlanets = starMass;
-		// GetRange(1, Count-1) copies every star after the first. With exactly one star the range
-		// is empty and the seed at index 1 has already thrown; with zero stars Count-1 is -1 and
-		// GetRange throws as well.
-		foreach(StarData s in GalaxyManager.stars.GetRange(1, GalaxyManager.stars.Count-1)) {
+		foreach(StarData s in GalaxyManager.stars) {
 			if(s.mass > starMass.mass) starMass = s;
-			// The s.mass > 0 check keeps stars with zero or unknown mass out of the minimum. If
-			// the seed itself has mass 0 it is only replaced by a star with positive mass that is
-			// also smaller than 0, which never happens, so it stays the result.
-			if(s.mass < starMassMin.mass && s.mass > 0) starMassMin = s;
+			// The s.mass > 0 check keeps stars with zero or unknown mass out of the minimum; a seed
+			// with mass 0 gives way to the first star with a mass.
+			if(s.mass > 0 && (s.mass < starMassMin.mass || starMassMin.mass <= 0)) starMassMin = s;
 			// The star with the most planets wins only on a strictly greater count, so on a tie
 			// the earliest star in the scanned range is kept.
 			if(s.planets.Count > starPlanets.planets.Count) starPlanets = s;
@@ -206,9 +200,9 @@ public class mnuStats : Window {
 		PlanetData planetMassMin = planetMass;
 		foreach(PlanetData p in GalaxyManager.planets) {
 			if(p.mass > planetMass.mass) planetMass = p;
-			// The p.mass > 0 check keeps massless planets out of the smallest-mass result, with
-			// the same caveat as for stars: a seed with mass 0 is never replaced.
-			if(p.mass < planetMassMin.mass && p.mass > 0) planetMassMin = p;
+			// The p.mass > 0 check keeps massless planets out of the smallest-mass result, and a
+			// seed with mass 0 gives way as for stars.
+			if(p.mass > 0 && (p.mass < planetMassMin.mass || planetMassMin.mass <= 0)) planetMassMin = p;
 		}
 
 		// Generate stats items

@@ -126,6 +126,14 @@ public class CatalogueTests
 		Assert.Equal(13, GalaxyManager.planets.Count);
 	}
 
+	[Fact]
+	public void Import_keeps_the_surface_pressure_and_the_primary_habitability_columns_apart()
+	{
+		Load("P. Name,P. Surf Press (EU),P. SPH,S. Name,S. Distance (pc),S. RA (hrs),S. DEC (deg)\nX b,0.9,0.7,X,5,1,1\n");
+		PlanetData planet = GalaxyManager.planets.Last();
+		Assert.Equal((0.9f, 0.7f), (planet.surfPressure, planet.habPrimary));
+	}
+
 	[Theory]
 	[InlineData(NativeAPIVersionType.Full, 1012)]
 	[InlineData(NativeAPIVersionType.Free, 12)]

@@ -235,6 +235,9 @@ public class ServicesRuleTests
 		// Fewer apps than asked for: all the others.
 		NativeAPI.moreApps = Catalogue(1, 1);
 		Assert.Equal(2, NativeAPI.GetMoreAppsSelection(4).Count);
+		// More featured apps than asked for: all of them.
+		NativeAPI.moreApps = Catalogue(5, 2);
+		Assert.Equal(5, NativeAPI.GetMoreAppsSelection(4).Count);
 	}
 
 	class TestAd : NativeAdInterstitial

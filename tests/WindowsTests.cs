@@ -28,8 +28,10 @@ public class WindowsJobTests
 	public void Options_menu_searches_the_web_for_the_system_and_toggles_orbits_and_zone()
 	{
 		string data = AppRun.NewFolder();
-		string output = AppRun.RunIn(data, Start + "tap \"Gliese 667 C\"\nwait 8\nclick btnOptions\nclick btnInternet\n"
+		// Before the first flight there is no system to search for: nothing opens.
+		string output = AppRun.RunIn(data, "click btnOptions\nclick btnInternet\n" + Start + "tap \"Gliese 667 C\"\nwait 8\nclick btnOptions\nclick btnInternet\n"
 			+ "click btnOptions\nclick btnOrbits\nclick btnOptions\nclick btnHabitability\nscreen");
+		Assert.DoesNotContain("Exception", output);
 		Assert.Contains("OpenURL: http://www.google.com/search?q=%22Gliese%20667%20C%22", output);
 		// Each button closes the menu.
 		Assert.Contains("windows: \n", output);
@@ -52,6 +54,13 @@ public class WindowsJobTests
 		Assert.DoesNotContain("lblCaption: Gliese 667 C\n", planets);
 		Assert.Contains("tblStarA/pfbMeasureItem(Clone)/lblCaption: Gliese 667 C b", planets);
 		Assert.Contains("tblStarB/pfbMeasureItem(Clone)/lblCaption: Earth", planets);
+
+		// More planets than the 16 pooled sprites: every one is compared.
+		string csv = Path.Combine(AppRun.NewFolder(), "big.csv");
+		File.WriteAllLines(csv, new[] { "P. Name,P. Radius (EU),P. Sem Major Axis (AU),S. Name,S. Distance (pc),S. RA (hrs),S. DEC (deg)" }
+			.Concat(Enumerable.Range(1, 16).Select(i => "Big " + i + ",1," + i + ",Big,5,1,1")));
+		string big = AppRun.Run(Start + "tap Big\nwait 8\nclick btnOptions\nclick btnMeasure\nscreen", "--catalogue", csv);
+		Assert.Contains("tblStarA/pfbMeasureItem(Clone)/lblCaption: Big 16\n", big);
 	}
 
 	[Fact]
