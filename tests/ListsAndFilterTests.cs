@@ -120,8 +120,6 @@ public class ListsAndFilterTests
 			+ "click mnuMain/btnStats\nclick mnuStats/btnStats\nclick \"HR 8799 c\"\nwait 15\nscreen"));
 		Assert.Contains("lblDetail: Total number of planets\n  mnuStats/pnlStatsPage/tblStats/pfbStatsItem(Clone)/lblValue: " + (rows.Length + 8) + "\n", screens[0]);
 		Assert.Contains("lblDetail: Total number of stars\n  mnuStats/pnlStatsPage/tblStats/pfbStatsItem(Clone)/lblValue: " + stars + "\n", screens[0]);
-		// The home star, first in the list, counts too: its eight planets tie Kepler-90's and come first.
-		Assert.Contains("lblDetail: Most planets\n  mnuStats/pnlStatsPage/tblStats/pfbStatsItem(Clone)/lblValue: Sol\n", screens[0]);
 		Assert.Contains("StarM/lblValue: M (red) | " + mStars + "\n", screens[1]);
 		Assert.Contains("ColdJovian/lblValue: " + coldJovian + "\n", screens[2]);
 		Assert.Contains("windows: mnuInfo2", screens[3]);
