@@ -10,7 +10,7 @@ using Xunit;
 
 /// <summary>
 /// The space feed, more apps, store links, unlock offer, interstitials, analytics and the two
-/// Dropbox demo pages, driven as a user would (jobs 15 to 19 and 23 to 25).
+/// Dropbox demo pages, driven as a user would.
 /// </summary>
 public class ServicesJobTests
 {

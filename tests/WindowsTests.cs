@@ -8,7 +8,7 @@ using Xunit;
 
 /// <summary>
 /// The options, size comparison, settings, language, import, help and message windows, driven as
-/// a user would (jobs 10 to 14, 20 and 21).
+/// a user would.
 /// </summary>
 public class WindowsJobTests
 {
