@@ -98,23 +98,23 @@ public class GalaxyManager : MonoBehaviour
 		// After 5 s without readiness, each poll logs which services are still pending. Polling
 		// continues.
 		if (dt > 5) {
-			List<string> ws = new List<string>();
+			List<string> waiting = new List<string>();
 			if (!SystemManager.isReady) {
-				ws.Add("SystemManager");
+				waiting.Add("SystemManager");
 			}
 			if (!TagManager.isReady) {
-				ws.Add("TagManager");
+				waiting.Add("TagManager");
 			}
 			if (!NativeAPI.isReady) {
-				ws.Add("NativeAPI");
+				waiting.Add("NativeAPI");
 			}
 			if (!mnuInfo2.isReady) {
-				ws.Add("mnuInfo2");
+				waiting.Add("mnuInfo2");
 			}
 			if (!NativeAPI.spaceFeed.isReady) {
-				ws.Add("NativeAPI.spaceFeed");
+				waiting.Add("NativeAPI.spaceFeed");
 			}
-			Debug.LogWarning("GalaxyManager.OnReady: Waiting "+dt.ToString("0.0")+": "+string.Join(", ", ws.ToArray()));
+			Debug.LogWarning("GalaxyManager.OnReady: Waiting "+dt.ToString("0.0")+": "+string.Join(", ", waiting.ToArray()));
 		}
 		if (!SystemManager.isReady) return;
 		if (!TagManager.isReady) return;
@@ -475,8 +475,8 @@ public class GalaxyManager : MonoBehaviour
 			currentSystem = system;
 			// Uses whichever of the two starfield targets the camera is not already heading to, so
 			// moving a target does not shift the camera's current destination.
-			GameObject objTarget2 = me.objStarfieldTarget1.Equals (OrbitCam.me.camDstObject) ? me.objStarfieldTarget2 : me.objStarfieldTarget1;
-			objTarget2.transform.position = system.pos3D;
+			GameObject objTarget = me.objStarfieldTarget1.Equals (OrbitCam.me.camDstObject) ? me.objStarfieldTarget2 : me.objStarfieldTarget1;
+			objTarget.transform.position = system.pos3D;
 			RefreshTags ();
 			mnuInfo2.Reload (InfoPage.System);
 			if (!GalaxyManager.isFirstFlight) {
@@ -489,7 +489,7 @@ public class GalaxyManager : MonoBehaviour
 				// from Starfield. The same system replays the 3→1 approach with a tween instead.
 				if (Vector3.Distance (OrbitCam.me.transform.position, system.pos3D) < 3) {
 					if (!same) {
-						OrbitCam.SetTarget (objTarget2, 4, 2, 20, null, () => {
+						OrbitCam.SetTarget (objTarget, 4, 2, 20, null, () => {
 							state = GalaxyState.Starfield;
 							GalaxyManager.FlyToSystem (system);
 						});
@@ -498,12 +498,12 @@ public class GalaxyManager : MonoBehaviour
 						iTween.ValueTo(me.gameObject, iTween.Hash("name", "OnFlyToSystem", "from", 3f, "to", 1f, "time", 0.5f, "onUpdate", "OnTravellingToSystem", "onComplete", "OnArrivedAtSystem", "easeType", iTween.EaseType.easeOutCubic));
 					}
 				}
-				else OrbitCam.SetTarget (objTarget2, 4, 2, 20, me.OnTravellingToSystem, me.OnArrivedAtSystem);
+				else OrbitCam.SetTarget (objTarget, 4, 2, 20, me.OnTravellingToSystem, me.OnArrivedAtSystem);
 			} else {
 				// The first flight only builds the system and parks the camera. The state stays
 				// Starfield, and isFirstFlight is cleared.
 				SystemManager.Build (system);
-				OrbitCam.SetTarget (objTarget2, 4, 2, 20, null, me.OnNavigationDone);
+				OrbitCam.SetTarget (objTarget, 4, 2, 20, null, me.OnNavigationDone);
 				GalaxyManager.isFirstFlight = false;
 			}
 		} else {

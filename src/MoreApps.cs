@@ -31,8 +31,8 @@ public class MoreApps {
 			app.url = node.GetAttribute("url");
 			app.urlIcon = node.GetAttribute("icon");
 			app.pathIcon = Path.Combine(Application.persistentDataPath, app.id + ".png");
-			foreach (XmlElement text in node.GetElementsByTagName("description")) {
-				app.description[text.GetAttribute("lang").ToLower()] = text.InnerText.Trim();
+			foreach (XmlElement description in node.GetElementsByTagName("description")) {
+				app.description[description.GetAttribute("lang").ToLower()] = description.InnerText.Trim();
 			}
 			apps.Add(app);
 		}

@@ -26,7 +26,7 @@ public class PRIDETIXData : ImportData
     /// Looks up header names by exact, case-sensitive match, and the first entry wins. Several
     /// names may share one field, as the name variants do.
     /// </summary>
-    private static List<FieldFormat> planetFormats = new List<FieldFormat>
+    private static List<FieldFormat> columnFormats = new List<FieldFormat>
     {
         new PlanetFieldFormat("P. Name", PlanetField.Name, ImportUnits.None),
         new PlanetFieldFormat("P. Name Kepler", PlanetField.Name, ImportUnits.None),
@@ -116,7 +116,7 @@ public class PRIDETIXData : ImportData
                 string fieldName = data[0][i];
                 if (fieldName != null)
                 {
-                    FieldFormat field = PRIDETIXData.planetFormats.Find((FieldFormat f) => f.name == fieldName);
+                    FieldFormat field = PRIDETIXData.columnFormats.Find((FieldFormat f) => f.name == fieldName);
                     if (field != null)
                     {
                         fields.Add(field);

@@ -53,17 +53,17 @@ public class PopupSelectItem : MonoBehaviour {
 			}
 		}
 
-	public void SetSelected( bool value )
+	public void SetSelected( bool selected )
 	{
 		// Fades only when the state actually changes.
-		if ( value != isSelected )
+		if ( selected != isSelected )
 		{
-			if ( value )
+			if ( selected )
 				TweenAlpha.Begin( sprCheck.gameObject, 0.2f, 1f );
 			else
 				TweenAlpha.Begin( sprCheck.gameObject, 0.2f, 0.1f );
 		}
-		isSelected = value;
+		isSelected = selected;
 	}
 
 

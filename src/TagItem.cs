@@ -63,8 +63,8 @@ public class TagItem : MonoBehaviour {
 
 			var size = lblCaptionCollider.size;
 			// Only the width follows the printed text; height and depth keep the prefab values.
-			var padding = NGUIText.CalculatePrintedSize( lblCaption.text );
-			lblCaptionCollider.size = new Vector3( padding.x, size.y, size.z );
+			var printedSize = NGUIText.CalculatePrintedSize( lblCaption.text );
+			lblCaptionCollider.size = new Vector3( printedSize.x, size.y, size.z );
 		}
 
 		/// <summary>

@@ -35,11 +35,11 @@ public class mnuLanguage : Window
                 Language.SwitchLanguage(languageCode);
                 if (Language.Has("languagefont") )
                 {
-                    var code = Language.Get("languagefont").Trim();
-                    if (code != string.Empty)
+                    var fontCode = Language.Get("languagefont").Trim();
+                    if (fontCode != string.Empty)
                     {
                         LanguageItem newItem = NGUITools.AddChild(tblLanguages.gameObject, pfbLanguageItem).GetComponent<LanguageItem>();
-                        newItem.Init(items.Count, languageCode, UIManager.Translate("languagespoken"), code, Settings.language == languageCode);
+                        newItem.Init(items.Count, languageCode, UIManager.Translate("languagespoken"), fontCode, Settings.language == languageCode);
                         items.Add(newItem);
                     }
                 }

@@ -167,8 +167,7 @@ public class mnuMain : MonoBehaviour
             {
                 // display whole frames per second (F0 format)
                 float fps = accum / frames;
-                string fpsboi = string.Format("{0:F0} FPS", fps);
-                lblFPS.text = fpsboi;
+                lblFPS.text = string.Format("{0:F0} FPS", fps);
                 // Below 10 FPS the label is red, below 30 yellow, otherwise green.
                 if (fps < 10)
                     lblFPS.color = Color.red;
