@@ -160,7 +160,7 @@ public class GalaxyManager : MonoBehaviour
 			mnuLanguage.me.Open(true);
 		}
 
-		GalaxyManager.NavigateTo (solSystem);
+		NavigateTo (solSystem);
 	}
 
 	/// <summary>
@@ -175,8 +175,8 @@ public class GalaxyManager : MonoBehaviour
 			// The octree bounds are the cube of half-size `size` returned by the starfield
 			// generator, so every star position must fall inside it.
 			float size = me.objStarfield.Generate();
-			starsTree = new Octree(-size, -size, -size, size, size, size, GalaxyManager.systems.Count);
-			foreach (StarData star in GalaxyManager.stars) {
+			starsTree = new Octree(-size, -size, -size, size, size, size, systems.Count);
+			foreach (StarData star in stars) {
 				starsTree.AddNode(star.pos3D, star);
 			}
 			mnuInfo2.Reload();
@@ -455,12 +455,12 @@ public class GalaxyManager : MonoBehaviour
 		// Takes stars within a squared distance of 10000 (100 units) of the current system, with
 		// 40 as the last argument. When none are found, the system's first star is used so tags
 		// are never empty.
-		List<StarData> nodes = GalaxyManager.starsTree.Top.GetNodesBySqrMagnitude(currentSystem.pos3D, 10000, 40);
+		List<StarData> nodes = starsTree.Top.GetNodesBySqrMagnitude(currentSystem.pos3D, 10000, 40);
 		if (nodes != null) {
-			NativeAPI.LogDebug("GalaxyManager.RefreshTags: nearby stars to "+GalaxyManager.currentSystem.name+" = "+nodes.Count);
+			NativeAPI.LogDebug("GalaxyManager.RefreshTags: nearby stars to "+currentSystem.name+" = "+nodes.Count);
 		} else {
 			nodes = new List<StarData>();
-			nodes.Add(GalaxyManager.currentSystem.stars[0]);
+			nodes.Add(currentSystem.stars[0]);
 			NativeAPI.LogDebug("GalaxyManager.RefreshTags: no nearby stars?");
 		}
 		TagManager.AddTags(nodes);
@@ -479,7 +479,7 @@ public class GalaxyManager : MonoBehaviour
 			objTarget.transform.position = system.pos3D;
 			RefreshTags ();
 			mnuInfo2.Reload (InfoPage.System);
-			if (!GalaxyManager.isFirstFlight) {
+			if (!isFirstFlight) {
 				if (!same || SystemManager.activeSystem != system) {
 					SystemManager.Build (system);
 				}
@@ -491,7 +491,7 @@ public class GalaxyManager : MonoBehaviour
 					if (!same) {
 						OrbitCam.SetTarget (objTarget, 4, 2, 20, null, () => {
 							state = GalaxyState.Starfield;
-							GalaxyManager.FlyToSystem (system);
+							FlyToSystem (system);
 						});
 					} else {
 						iTween.StopByName("OnFlyToSystem");
@@ -504,7 +504,7 @@ public class GalaxyManager : MonoBehaviour
 				// Starfield, and isFirstFlight is cleared.
 				SystemManager.Build (system);
 				OrbitCam.SetTarget (objTarget, 4, 2, 20, null, me.OnNavigationDone);
-				GalaxyManager.isFirstFlight = false;
+				isFirstFlight = false;
 			}
 		} else {
 			NativeAPI.LogDebug ("FlyToSystem: Invalid state " + state);
@@ -550,13 +550,13 @@ public class GalaxyManager : MonoBehaviour
 			iTween.StopByName ("OnDepartingSystem");
 			state = GalaxyState.DepartingSystem;
 			TagManager.ShowBodyTags (false);
-			iTween.ValueTo (GalaxyManager.me.gameObject, iTween.Hash ("name", "OnDepartingSystem", "from", 1.0f, "to", 0.0f, "time", 0.5f, "onUpdate", "OnDepartingSystemUpdate", "onComplete", "OnDepartingSystemComplete", "easeType", iTween.EaseType.easeOutCubic));
+			iTween.ValueTo (me.gameObject, iTween.Hash ("name", "OnDepartingSystem", "from", 1.0f, "to", 0.0f, "time", 0.5f, "onUpdate", "OnDepartingSystemUpdate", "onComplete", "OnDepartingSystemComplete", "easeType", iTween.EaseType.easeOutCubic));
 		} else if (state == GalaxyState.InSystem) {
 			me.objStarfieldTarget1.transform.position = currentSystem.pos3D;
-			GalaxyManager.zoomDist = OrbitCam.SetTarget (me.objStarfieldTarget1, 8000, 8000, 8000, me.OnLeavingBody, me.OnLeftBody);
+			zoomDist = OrbitCam.SetTarget (me.objStarfieldTarget1, 8000, 8000, 8000, me.OnLeavingBody, me.OnLeftBody);
 			state = GalaxyState.LeavingSystem;
 		} else {
-			GalaxyManager.NavigationDone ();
+			NavigationDone ();
 		}
 	}
 	void OnLeavingBody(float dist) {
@@ -600,7 +600,7 @@ public class GalaxyManager : MonoBehaviour
 
 	public void Update () {
 		// Orbit rings follow starfieldScale every frame, including during fades.
-		SystemManager.UpdateOrbitRings (GalaxyManager.starfieldScale);
+		SystemManager.UpdateOrbitRings (starfieldScale);
 	}
 
 	/// <summary>

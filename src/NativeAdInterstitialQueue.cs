@@ -54,10 +54,10 @@ public class NativeAdInterstitialQueue {
 	}
 
 	public void ShowOnCooldown(Action<bool> onComplete) {
-		NativeAPI.LogDebug("NativeAdInterstitialQueue.ShowInterstitialAtInterval: " + (Time.time - NativeAdInterstitialQueue.cooldownTime));
+		NativeAPI.LogDebug("NativeAdInterstitialQueue.ShowInterstitialAtInterval: " + (Time.time - cooldownTime));
 		// Time.time is seconds since startup; at 0 the first call is let through, and after a show
 		// at 100 the next is allowed once Time.time passes 190.
-		if ((Time.time - NativeAdInterstitialQueue.cooldownTime > cooldown) || (cooldownTime == 0)) {
+		if ((Time.time - cooldownTime > cooldown) || (cooldownTime == 0)) {
 			NativeAPI.LogDebug("NativeAdInterstitialQueue.ShowInterstitialAtInterval: showing now");
 			Show(delegate(bool result) {
 				NativeAPI.LogDebug("NativeAdInterstitialQueue.ShowInterstitialAtInterval: shown");

@@ -307,7 +307,7 @@ public class OrbitCam : MonoBehaviour
     {
         // Picking the current target again changes nothing, keeps its callbacks and returns 0.
         // target must not be null.
-        if (target.Equals(me.camDstObject) == false)
+        if (!target.Equals(me.camDstObject))
         {
             camLockedOn = false;
             me.camDstObject = target;

@@ -106,17 +106,17 @@ public class PRIDETIXData : ImportData
     public static IEnumerator Import(List<string[]> data, Action<float, string> onProgress, Action<string> onMessage, Action onComplete, Action<string> onFailed)
     {
         ImportData.Reset();
-        PRIDETIXData.isValid = true;
+        isValid = true;
         try
         {
-            PRIDETIXData.fields = new List<FieldFormat>();
+            fields = new List<FieldFormat>();
             // Row 0 is the header, so data must hold at least one row.
             for (int i = 0; i < data[0].Length; i++)
             {
                 string fieldName = data[0][i];
                 if (fieldName != null)
                 {
-                    FieldFormat field = PRIDETIXData.columnFormats.Find((FieldFormat f) => f.name == fieldName);
+                    FieldFormat field = columnFormats.Find(f => f.name == fieldName);
                     if (field != null)
                     {
                         fields.Add(field);
@@ -137,15 +137,15 @@ public class PRIDETIXData : ImportData
             onProgress(1f, UIManager.Translate("lblImportFailed"));
             onFailed(e.ToString());
         }
-        if (isValid == false)
+        if (!isValid)
         {
             onFailed("failed");
             yield break;
         }
         NativeAPI.LogDebug("PRIDETIXData.Import: read " + data.Count + " rows");
         // False when every header cell was null: there is nothing to read the rows with.
-        PRIDETIXData.isValid = PRIDETIXData.fields.Count > 0;
-        if (isValid == false)
+        isValid = fields.Count > 0;
+        if (!isValid)
         {
             onFailed("failed");
             yield break;
@@ -161,12 +161,12 @@ public class PRIDETIXData : ImportData
         int processed = 0;
         for (int i = 0; i < rowCount; i++)
         {
-            ImportData.ImportFields(i, data[i], PRIDETIXData.fields);
+            ImportData.ImportFields(i, data[i], fields);
             // Rows are counted from 0 up to 100, and the next row yields. Progress is reported and
             // a frame is yielded at i = 100, 201, 302 and so on.
             if (processed >= 100)
             {
-                onProgress((float)i / (float)data.Count, string.Format("{0} / {1}", i, rowCount));
+                onProgress((float)i / data.Count, string.Format("{0} / {1}", i, rowCount));
                 processed = 0;
                 yield return null;
             }

@@ -87,7 +87,7 @@ public class PlanetData : TaggableData
                         break;
 
                     default:
-                        UnityEngine.Debug.LogError("PlanetData.Init: no planet habitability class for " + system.name);
+                        Debug.LogError("PlanetData.Init: no planet habitability class for " + system.name);
                         break;
                 }
             }

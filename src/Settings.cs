@@ -230,7 +230,7 @@ public class Settings : MonoBehaviour
         XmlNode root = xml.LastChild;
         foreach (XmlNode node in root.ChildNodes)
         {
-            me.wikipedia.Add(node.Attributes["key"].Value.ToString(), new WikipediaEntry(node.Attributes["url"].Value.ToString(), node.InnerText));
+            me.wikipedia.Add(node.Attributes["key"].Value, new WikipediaEntry(node.Attributes["url"].Value, node.InnerText));
         }
     }
 }

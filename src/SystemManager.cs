@@ -5,7 +5,7 @@ using PathologicalGames;
 
 public class SystemManager : MonoBehaviour
 {
-	static PathologicalGames.SpawnPool pool;
+	static SpawnPool pool;
 	public static bool isReady = false;
 	
 	public Camera camVector;
@@ -41,9 +41,9 @@ public class SystemManager : MonoBehaviour
 			// Three months is taken as 26 weeks of seconds here, 26 × 604800.
 			case SimSpeed.MinusThreeMonths: _simMultiplier = -15724800.0; break;
 			case SimSpeed.MinusFourWeeks: _simMultiplier = -2419200.0; break;
-			case SimSpeed.MinusOneWeek: _simMultiplier = 0-OneWeek; break;
-			case SimSpeed.MinusOneDay: _simMultiplier = 0-OneDay; break;
-			case SimSpeed.MinusOneHour: _simMultiplier = 0-OneHour; break;			
+			case SimSpeed.MinusOneWeek: _simMultiplier = -OneWeek; break;
+			case SimSpeed.MinusOneDay: _simMultiplier = -OneDay; break;
+			case SimSpeed.MinusOneHour: _simMultiplier = -OneHour; break;			
 			case SimSpeed.Realtime: _simMultiplier = 1.0; break;
 			case SimSpeed.OneHour: _simMultiplier = OneHour; break;
 			case SimSpeed.OneDay: _simMultiplier = OneDay; break;
@@ -157,7 +157,7 @@ public class SystemManager : MonoBehaviour
 
 	public static void CreateDiscreteOrbitRings(float scale, float alpha)
 	{
-		foreach (KeyValuePair<PlanetData, Body> body in SystemManager.planetBodies) {
+		foreach (KeyValuePair<PlanetData, Body> body in planetBodies) {
 			body.Value.CreateDiscreteOrbitRing(body.Value.semiMajorAxis * scale, 
 				                               body.Key.ecc, 
 				                               body.Key.period, 
@@ -171,7 +171,7 @@ public class SystemManager : MonoBehaviour
 			orbitLinePoints = new Vector3[0];
 			orbitRing = null;
 		}
-		foreach (Body body in SystemManager.bodies) {
+		foreach (Body body in bodies) {
 			if (body.orbitLinePoints != null) {
 				int pntsLen = orbitLinePoints.Length;
 			    // Each body's discrete segment pairs are appended so all orbits draw as one
@@ -183,8 +183,8 @@ public class SystemManager : MonoBehaviour
 		orbitRing = new VectorLine("OrbitLine", orbitLinePoints, 
 			                       new Color(orbitRingColour.r, orbitRingColour.g, 
 			                                 orbitRingColour.b, alpha), 
-			                       SystemManager.me.orbitLineMat, 
-			                       SystemManager.orbitLineWidth, 
+			                       me.orbitLineMat, 
+			                       orbitLineWidth, 
 			                       LineType.Discrete, Joins.Weld);
 		orbitRing.vectorObject.SetActive(Settings.me.showOrbits);	
 	}
@@ -240,7 +240,7 @@ public class SystemManager : MonoBehaviour
 	public static void Clear()
 	{
 		if (activeSystem!=null) {			
-			foreach (Body body in SystemManager.bodies) {
+			foreach (Body body in bodies) {
 				// Bodies get OnDespawn before the pool despawns them, while the list still holds
 				// them.
 				body.OnDespawn();

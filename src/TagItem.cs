@@ -99,7 +99,7 @@ public class TagItem : MonoBehaviour {
 					float magOffset = (1-Mathf.Min( 30, (p3d- cam.transform.position).sqrMagnitude - 4 )/30) * 0.13f + 0.035f;
 					// Pushes the point along the line from the orbit camera by the starfield
 					// scale, then lowers it by magOffset so the tag sits under the star.
-					p3d += (p3d - OrbitCam.me.transform.position)* (GalaxyManager.starfieldScale * GalaxyManager.starfieldMultiplier) + new Vector3( 0, -(magOffset), 0);
+					p3d += (p3d - OrbitCam.me.transform.position)* (GalaxyManager.starfieldScale * GalaxyManager.starfieldMultiplier) + new Vector3( 0, -magOffset, 0);
 				}
 
 				p3d = cam.WorldToViewportPoint( p3d );

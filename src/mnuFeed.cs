@@ -15,7 +15,7 @@ public class mnuFeed : Window {
 	public GameObject btnTwitter;
 
 	public static mnuFeed me;
-	public System.Collections.Generic.List<FeedItem> items = new System.Collections.Generic.List<FeedItem>();
+	public List<FeedItem> items = new List<FeedItem>();
 
 	void Awake()
 	{

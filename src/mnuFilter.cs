@@ -579,7 +579,7 @@ public class mnuFilter : Window {
 			filterPath = path;
 			NativeAPI.LogDebug("Filter Def saved: " + path);
 		} catch (System.Exception ex) {
-			mnuMsg.Info(ex.Message.ToString(), UIManager.Translate("OK"));
+			mnuMsg.Info(ex.Message, UIManager.Translate("OK"));
 		}
 		// Refresh runs after both success and failure, so the labels always match currentFilter.
 		Refresh();
@@ -623,7 +623,7 @@ public class mnuFilter : Window {
 			filterPath = path;
 			NativeAPI.LogDebug("Filter Def loaded: " + path);
 		} catch (System.Exception ex) {
-			mnuMsg.Info(ex.Message.ToString(), UIManager.Translate("OK"));
+			mnuMsg.Info(ex.Message, UIManager.Translate("OK"));
 		}
 		Refresh();
 	}

@@ -75,7 +75,7 @@ public class mnuFilterSelect : Window
                 {
                     // The typed name gets ".flt" added after Combine, so "a.b" becomes "a.b.flt"
                     // in persistentDataPath.
-                    String path = System.IO.Path.Combine(Application.persistentDataPath, txtFilename.value) + customExt;
+                    string path = Path.Combine(Application.persistentDataPath, txtFilename.value) + customExt;
                     // For an existing file, the callback and Close run only if the user confirms.
                     if (File.Exists(path))
                     {
@@ -96,7 +96,7 @@ public class mnuFilterSelect : Window
         {
             if (txtFilename.value.Length > 0)
             {
-                String path = System.IO.Path.Combine(Application.persistentDataPath, txtFilename.value) + customExt;
+                string path = Path.Combine(Application.persistentDataPath, txtFilename.value) + customExt;
                 // A name with no matching file does nothing and shows no message.
                 if (File.Exists(path))
                 {
@@ -130,7 +130,7 @@ public class mnuFilterSelect : Window
         me.actionType = FilterActionType.Open;
         me.lblTitle.text = UIManager.Translate("lblOpenFilter");
         me.lblAction.text = UIManager.Translate("lblOpen");
-        me.txtFilename.value = System.IO.Path.GetFileNameWithoutExtension(Application.persistentDataPath);
+        me.txtFilename.value = Path.GetFileNameWithoutExtension(Application.persistentDataPath);
         me.lblFilename.text = me.txtFilename.value;
         me.onAction = onOpened;
         // With the collider off, the name can't be typed in open mode. It comes only from clicking
@@ -149,7 +149,7 @@ public class mnuFilterSelect : Window
         me.lblTitle.text = UIManager.Translate("lblSaveFilter");
         me.lblAction.text = UIManager.Translate("lblSave");
         // An empty path leaves the name field blank.
-        if (path != string.Empty) me.txtFilename.value = System.IO.Path.GetFileNameWithoutExtension(path);
+        if (path != string.Empty) me.txtFilename.value = Path.GetFileNameWithoutExtension(path);
         else me.txtFilename.value = string.Empty;
         me.lblFilename.text = me.txtFilename.value;
         me.onAction = onSaved;
@@ -174,10 +174,10 @@ public class mnuFilterSelect : Window
         {
             foreach (TextAsset preset in GalaxyManager.me.presets)
             {
-                FilterItem item = NGUITools.AddChild(tblFilters.gameObject, pfbFilterItem).gameObject.GetComponent<FilterItem>();
+                FilterItem item = NGUITools.AddChild(tblFilters.gameObject, pfbFilterItem).GetComponent<FilterItem>();
                 item.gameObject.SetActive(true);
                 item.Set(preset);
-                this.items.Add(item);
+                items.Add(item);
             }
         }
         else
@@ -186,10 +186,10 @@ public class mnuFilterSelect : Window
             FileInfo[] info = dir.GetFiles("*.flt");
             foreach (FileInfo file in info)
             {
-                FilterItem item = NGUITools.AddChild(tblFilters.gameObject, pfbFilterItem).gameObject.GetComponent<FilterItem>();
+                FilterItem item = NGUITools.AddChild(tblFilters.gameObject, pfbFilterItem).GetComponent<FilterItem>();
                 item.gameObject.SetActive(true);
                 item.Set(file);
-                this.items.Add(item);
+                items.Add(item);
             }
         }
 
@@ -200,10 +200,10 @@ public class mnuFilterSelect : Window
     private void ClearFilters()
     {
         // Row objects are destroyed before the list is emptied, so no row is left behind.
-        foreach (FilterItem filter in this.items) NGUITools.Destroy(filter.gameObject);
+        foreach (FilterItem filter in items) NGUITools.Destroy(filter.gameObject);
         scrFilters.ResetPosition();
         tblFilters.Reposition();
-        this.items.Clear();
+        items.Clear();
     }
 
     private void OnFilterItemClick(FilterItem selected)
@@ -212,7 +212,7 @@ public class mnuFilterSelect : Window
         // either way. In save mode this lets a click pick a name to overwrite.
         if (items.Contains(selected))
         {
-            foreach (FilterItem item in this.items) item.isSelected = item.Equals(selected);
+            foreach (FilterItem item in items) item.isSelected = item.Equals(selected);
         }
         txtFilename.value = selected.lblFilename.text;
         lblFilename.text = txtFilename.value;
@@ -227,7 +227,7 @@ public class mnuFilterSelect : Window
     private FilterItem GetSelected()
     {
         // The first selected row wins. Returns null when none is selected.
-        foreach (FilterItem filter in this.items) if (filter.isSelected) return filter;
+        foreach (FilterItem filter in items) if (filter.isSelected) return filter;
         return null;
     }
     

@@ -99,12 +99,12 @@ public class mnuImport : Window
         boxit.GetMetaData(
             ROOT.dropbox,
             string.Empty,
-            delegate(long requestID, Boxit.MetaData data ) {
-                foreach (Boxit.MetaData entry in data.Contents)
+            delegate(long requestID, MetaData data ) {
+                foreach (MetaData entry in data.Contents)
                 {
                     // Keeps only live files whose extension is ".csv" in any case, such as
                     // "Data.CSV". Folders and deleted entries are skipped.
-                    if (!entry.Is_Dir && !entry.Is_Deleted && System.IO.Path.GetExtension(entry.Path).ToLower().Equals(".csv"))
+                    if (!entry.Is_Dir && !entry.Is_Deleted && Path.GetExtension(entry.Path).ToLower().Equals(".csv"))
                     {
                         FileItem item = pool.Spawn("pfbFileItem").gameObject.GetComponent<FileItem>();
                         item.gameObject.SetActive(true);
@@ -117,7 +117,7 @@ public class mnuImport : Window
                         item.scrDrag.scrollView = pnlSelect.GetComponent<UIScrollView>();
                         item.transform.parent = tblSelect.transform;
 
-                        item.lblFilename.text = System.IO.Path.GetFileName(entry.Path);
+                        item.lblFilename.text = Path.GetFileName(entry.Path);
                         item.name = item.lblFilename.text;
                         // Striping uses the count before this row is added, so the first row
                         // (count 0) is tinted.

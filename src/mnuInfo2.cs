@@ -257,7 +257,7 @@ public class mnuInfo2 : Window
         pnlItems.GetComponent<UIPanel>().clipOffset = new Vector2(0, 0);
         // Rows are renamed A, B, C and so on, using character code 65 plus the index. This gives
         // the alphabetical sort a fixed order.
-        for (int i = 0; i < (int)(infiniteInfoItems.Count); i++)
+        for (int i = 0; i < infiniteInfoItems.Count; i++)
         {
             infiniteInfoItems[i].name = Convert.ToString(Convert.ToChar(65 + i));
         }

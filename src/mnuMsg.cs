@@ -118,7 +118,6 @@ public class mnuMsg : Window
     {
         Vector3 backgroundPos = Vector3.zero;
         Vector3 backgroundSize = Vector3.one;
-        float msgOffset = 0f;
         bool showButtons = me.pnlButtons.gameObject.activeSelf;
 
         UILabel lbl = me.lblMsg.gameObject.GetComponent<UILabel>();
@@ -166,7 +165,6 @@ public class mnuMsg : Window
                 UISprite sprBtnBack = btn.GetComponentInChildren<UISprite>();
                 backgroundSize.y += sprBtnBack.height;
                 backgroundPos.y += -sprBtnBack.height * 0.5f;
-                msgOffset += backgroundSize.y;
             }
         }
 

@@ -38,8 +38,8 @@ public class mnuSettings : Window
         {
             me = this;
         }
-        EventDelegate.Add(sldMusic.onChange, new EventDelegate.Callback(OnMusicChange));
-        EventDelegate.Add(sldSound.onChange, new EventDelegate.Callback(OnSoundChange));
+        EventDelegate.Add(sldMusic.onChange, OnMusicChange);
+        EventDelegate.Add(sldSound.onChange, OnSoundChange);
     }
 
     public void OnButtonClick(GameObject button)

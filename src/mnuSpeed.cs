@@ -24,7 +24,7 @@ public class mnuSpeed : Window
         {
             me = this;
         }
-        EventDelegate.Add(sldSimSpeed.onChange, new EventDelegate.Callback(OnSpeedChange));
+        EventDelegate.Add(sldSimSpeed.onChange, OnSpeedChange);
     }
     public override void OnOpen()
     {
@@ -91,7 +91,7 @@ public class mnuSpeed : Window
     }
     public void OnButtonClick(GameObject button)
     {
-        if (this.btnReset.Equals(button))
+        if (btnReset.Equals(button))
         {
             SystemManager.simSpeed = SimSpeed.Realtime;
             // Slider value for Realtime; setting it fires OnSpeedChange, which writes the speed
