@@ -78,7 +78,7 @@ public class Body : MonoBehaviour
 	{
 		// An unknown period (0) leaves the planet where it is.
 		if (planet != null && period > 0f) {
-			meanAnomaly = (meanAnomaly + 2.0 * System.Math.PI * SystemManager.simFrameSecs / (period * 86400.0)) % (2.0 * System.Math.PI);
+			meanAnomaly = (meanAnomaly + 2.0 * System.Math.PI * SystemManager.simFrameSecs / (period * SystemManager.OneDay)) % (2.0 * System.Math.PI);
 			Place();
 		}
 		Camera cam = GalaxyManager.me.cam3D;

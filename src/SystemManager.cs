@@ -25,7 +25,7 @@ public class SystemManager : MonoBehaviour
 	public static float inSystemScale = 0.0f;
 	public static float inSystemFactor = 0.0f;
 	const double OneHour = 3600.0;
-	const double OneDay = 86400.0;
+	public const double OneDay = 86400.0;
 	const double OneWeek = 604800.0;
 	static double simTotalTime = 0.0;
 	public static double simFrameSecs = 0.0;
